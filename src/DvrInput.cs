@@ -1,0 +1,28 @@
+using DVR.Engine;
+using DVR.SystemCore;
+using UnityEngine;
+
+/// <summary>
+/// Forwards touchpad gestures from DvrManager.SDK to the base VirtualInput move methods.
+/// </summary>
+public class DvrInput : VirtualInput
+{
+	void Enable()
+	{
+		DvrManager.SDK.OnTouchMoveUp += base.MoveUp;
+		DvrManager.SDK.OnTouchMoveDown += base.MoveDown;
+		DvrManager.SDK.OnTouchMoveForward += base.MoveRight;
+		DvrManager.SDK.OnTouchMoveDown += base.MoveLeft;
+	}
+	void Disable()
+	{
+	}
+	void Start()
+	{
+		
+	}
+	void Update()
+	{
+		
+	}
+}
