@@ -1,0 +1,272 @@
+// Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject, Component,
+// Behaviour, MonoBehaviour): a working hierarchy with Unity's lifecycle order, run by Engine.Frame.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int s_nextId = 1;
+        readonly int m_id = s_nextId++;
+        [NonSerialized] internal bool m_destroyed;
+        string m_name;
+
+        public virtual string name { get { return m_name; } set { m_name = value; } }
+        public HideFlags hideFlags { get; set; }
+        public int GetInstanceID() { return m_id; }
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
+        public override int GetHashCode() { return m_id; }
+        public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && m_destroyed); }
+
+        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
+        public static bool operator ==(Object a, Object b)
+        {
+            if (IsNull(a)) return IsNull(b);
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return !IsNull(o); }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            if (t > 0f) { Engine.DestroyLater(obj, t); return; }
+            Engine.QueueDestroy(obj);
+        }
+        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.m_dontDestroy = true;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Cloner.Clone(original, parent); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Instantiate(original, position, rotation, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            T clone = (T)Cloner.Clone(original, parent, false);
+            Transform t = clone is GameObject g ? g.transform : (clone as Component)?.transform;
+            if (t != null) { t.position = position; t.rotation = rotation; }
+            Cloner.Wake(clone);
+            return clone;
+        }
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
+        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate<Object>(original, position, rotation, null); }
+
+        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.m_components).OfType<T>()
+                .Where(c => !(c is Behaviour b) || b.enabled).ToArray();
+        }
+    }
+
+    [Flags] public enum HideFlags { None = 0, HideAndDontSave = 61 }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> m_components = new List<Component>();
+        internal bool m_activeSelf = true;
+        internal bool m_dontDestroy;
+        internal int m_sceneGeneration;
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, new Type[0]) { }
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            Type tt = components.FirstOrDefault(c => typeof(Transform).IsAssignableFrom(c)) ?? typeof(Transform);
+            Transform t = (Transform)Activator.CreateInstance(tt);
+            t.m_gameObject = this;
+            m_components.Add(t);
+            Engine.Register(this);
+            foreach (Type c in components)
+                if (!typeof(Transform).IsAssignableFrom(c)) AddComponent(c);
+        }
+
+        public Transform transform { get { return (Transform)m_components[0]; } }
+        public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return m_activeSelf; } }
+        public bool activeInHierarchy { get { return m_activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+
+        public void SetActive(bool value)
+        {
+            if (m_destroyed || value == m_activeSelf) return;
+            bool before = activeInHierarchy;
+            m_activeSelf = value;
+            if (before != activeInHierarchy) Engine.ActiveChanged(this, !before);
+        }
+
+        public bool CompareTag(string t) { return tag == t; }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type need in new[] { rc.m_Type0, rc.m_Type1 })
+                    if (need != null && GetComponent(need) == null) AddComponent(need);
+            Component c = (Component)Activator.CreateInstance(type);
+            c.m_gameObject = this;
+            m_components.Add(c);
+            Engine.ComponentAdded(c);
+            return c;
+        }
+
+        public T GetComponent<T>() { return m_components.OfType<T>().FirstOrDefault(); }
+        public Component GetComponent(Type type) { return m_components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
+        public Component GetComponent(string type) { return m_components.FirstOrDefault(c => c.GetType().Name == type); }
+        public T[] GetComponents<T>() { return m_components.OfType<T>().ToArray(); }
+        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(m_components.OfType<T>()); }
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            Collect(transform, list, includeInactive);
+            return list.ToArray();
+        }
+        static void Collect<T>(Transform t, List<T> list, bool includeInactive)
+        {
+            if (!includeInactive && !t.gameObject.activeInHierarchy) return;
+            list.AddRange(t.gameObject.m_components.OfType<T>());
+            foreach (Transform c in t.m_children.ToArray()) Collect(c, list, includeInactive);
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T c = t.gameObject.GetComponent<T>();
+                if (c != null && !c.Equals(null)) return c;
+            }
+            return default(T);
+        }
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!activeInHierarchy) return;
+            bool found = false;
+            foreach (Component c in m_components.ToArray())
+            {
+                MethodInfo m = Engine.FindMethod(c.GetType(), methodName);
+                if (m == null || c.m_destroyed) continue;
+                found = true;
+                ParameterInfo[] ps = m.GetParameters();
+                Engine.Call(c, m, ps.Length == 0 ? null : new[] { value });
+            }
+            if (!found && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            foreach (Transform t in transform.m_children.ToArray()) t.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+            SendMessage(methodName, value, options);
+        }
+
+        /// <summary>An active object by name, or by path from a root ("A/B/C", "/A/B").</summary>
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                string[] parts = name.TrimStart('/').Split('/');
+                foreach (GameObject root in Engine.AllObjects().Where(g => g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy))
+                {
+                    Transform t = parts.Length == 1 ? root.transform : root.transform.Find(string.Join("/", parts.Skip(1)));
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+                return null;
+            }
+            return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        }
+        public static GameObject FindGameObjectWithTag(string tag) { return Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+    }
+
+    public class Component : Object
+    {
+        [NonSerialized] internal GameObject m_gameObject;
+        public GameObject gameObject { get { return m_gameObject; } }
+        public Transform transform { get { return m_gameObject.transform; } }
+        public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
+        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
+        public bool CompareTag(string t) { return m_gameObject.tag == t; }
+        public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
+        public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
+        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
+        public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
+        public void BroadcastMessage(string methodName, object value = null) { m_gameObject.BroadcastMessage(methodName, value); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool m_enabled = true;
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set
+            {
+                if (m_destroyed || m_enabled == value) return;
+                m_enabled = value;
+                Engine.EnabledChanged(this);
+            }
+        }
+        public bool isActiveAndEnabled { get { return m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
+        internal readonly List<Engine.Invocation> m_invokes = new List<Engine.Invocation>();
+        [NonSerialized] internal bool m_awoken, m_started, m_onEnabled;
+
+        public bool useGUILayout { get; set; }
+        public static void print(object message) { Debug.Log(message); }
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            MethodInfo m = Engine.FindMethod(GetType(), methodName);
+            var routine = (IEnumerator)Engine.Call(this, m, m.GetParameters().Length == 0 ? null : new[] { value });
+            Coroutine c = StartCoroutine(routine);
+            c.m_methodName = methodName;
+            return c;
+        }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_stopped = true; }
+        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in m_coroutines) if (c.m_root == routine) c.m_stopped = true; }
+        public void StopCoroutine(string methodName) { foreach (Coroutine c in m_coroutines) if (c.m_methodName == methodName) c.m_stopped = true; }
+        public void StopAllCoroutines() { foreach (Coroutine c in m_coroutines) c.m_stopped = true; }
+
+        public void Invoke(string methodName, float time) { m_invokes.Add(new Engine.Invocation { m_method = methodName, m_time = Time.time + time, m_repeat = -1 }); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { m_invokes.Add(new Engine.Invocation { m_method = methodName, m_time = Time.time + time, m_repeat = repeatRate }); }
+        public void CancelInvoke() { m_invokes.Clear(); }
+        public void CancelInvoke(string methodName) { m_invokes.RemoveAll(i => i.m_method == methodName); }
+        public bool IsInvoking() { return m_invokes.Count > 0; }
+        public bool IsInvoking(string methodName) { return m_invokes.Any(i => i.m_method == methodName); }
+    }
+}

@@ -1,0 +1,154 @@
+// Stand-in for the engine's statics: Time (game time that Engine.Frame advances), Input (keys,
+// buttons and axes that the host feeds), Application, Debug (standard output), the scene manager
+// (the host builds each scene), Resources (registered prefabs, blank art) and the attributes.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        /// <summary>Game seconds a frame lasts (the host's frame rate).</summary>
+        public static float FrameSeconds = 0.05f;
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount { get; private set; }
+        public static float realtimeSinceStartup { get { return unscaledTime; } }
+
+        internal static void Advance()
+        {
+            frameCount++;
+            unscaledTime += FrameSeconds;
+            deltaTime = FrameSeconds * timeScale;
+            time += deltaTime;
+        }
+        internal static void Reset() { time = deltaTime = unscaledTime = 0f; frameCount = 0; timeScale = 1f; }
+    }
+
+    public enum KeyCode
+    {
+        None, Backspace, Tab, Return, Escape, Space, Delete, KeypadEnter,
+        UpArrow, DownArrow, RightArrow, LeftArrow, Home, End, PageUp, PageDown, Menu,
+        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4,
+        JoystickButton5, JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9,
+    }
+
+    /// <summary>
+    /// A key that the host presses is down and held for one frame and up the next. Buttons and axes
+    /// follow Unity's default input settings; an axis that the host sets keeps its value.
+    /// </summary>
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> s_queued = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+        static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
+        static readonly Dictionary<string, KeyCode[]> s_buttons = new Dictionary<string, KeyCode[]>
+        {
+            { "Submit", new[] { KeyCode.Return, KeyCode.KeypadEnter, KeyCode.JoystickButton0 } },
+            { "Cancel", new[] { KeyCode.Escape, KeyCode.JoystickButton1 } },
+            { "Horizontal", new[] { KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.A, KeyCode.D } },
+            { "Vertical", new[] { KeyCode.DownArrow, KeyCode.UpArrow, KeyCode.S, KeyCode.W } },
+        };
+
+        public static void Press(KeyCode key) { s_queued.Add(key); }
+        public static void SetAxis(string name, float value) { s_axes[name] = value; }
+
+        internal static void BeginFrame()
+        {
+            s_up.Clear();
+            s_up.UnionWith(s_down);
+            s_down.Clear();
+            s_down.UnionWith(s_queued);
+            s_queued.Clear();
+        }
+        internal static void EndFrame() { }
+        internal static void Reset() { s_queued.Clear(); s_down.Clear(); s_up.Clear(); s_axes.Clear(); }
+
+        public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
+        public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
+        public static bool GetButtonDown(string name) { return Keys(name).Any(GetKeyDown); }
+        public static bool GetButton(string name) { return Keys(name).Any(GetKey); }
+        public static bool GetButtonUp(string name) { return Keys(name).Any(GetKeyUp); }
+        static KeyCode[] Keys(string name)
+        {
+            if (!s_buttons.TryGetValue(name, out KeyCode[] keys)) throw new ArgumentException("Input Button " + name + " is not setup.");
+            return keys;
+        }
+
+        public static float GetAxis(string name) { return GetAxisRaw(name); }
+        public static float GetAxisRaw(string name)
+        {
+            if (s_axes.TryGetValue(name, out float v) && v != 0f) return v;
+            KeyCode[] keys = Keys(name);
+            return (GetKey(keys[1]) || GetKey(keys[3]) ? 1f : 0f) - (GetKey(keys[0]) || GetKey(keys[2]) ? 1f : 0f);
+        }
+    }
+
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+
+    public static class Application
+    {
+        /// <summary>Settable: the host says which phone it stands for.</summary>
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        public static Action QuitHandler;
+        public static void Quit() { QuitHandler?.Invoke(); }
+    }
+
+    public static class Debug
+    {
+        public static Action<string> Output = Console.WriteLine;
+        public static void Log(object message) { Output(Convert.ToString(message)); }
+        public static void LogWarning(object message) { Output("Warning: " + message); }
+        public static void LogError(object message) { Output("Error: " + message); }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Func<Object>> s_assets = new Dictionary<string, Func<Object>>();
+
+        /// <summary>The host's prefabs and assets by path.</summary>
+        public static void Register(string path, Func<Object> make) { s_assets[path] = make; }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static Object Load(string path, Type type)
+        {
+            if (s_assets.TryGetValue(path, out Func<Object> make)) return make();
+            // missing art: a blank placeholder of the asked type
+            if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(1, 1) { name = path }, new Rect(0, 0, 1, 1), Vector2.zero);
+            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = path };
+            return null;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        internal Type m_Type0, m_Type1;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
+        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
+    }
+}
