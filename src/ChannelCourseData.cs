@@ -17,14 +17,3 @@ public class C_ChannelCourseData
     public string type;
     public C_ChannelData[] data;
 }
-
-/// <summary>
-/// Query carrying the URL, success and failure callbacks, and the parsed reply.
-/// </summary>
-public class C_ListCourse_QueryData: QueryData
-{
-    public string m_strUrl;
-    public Action<C_ChannelCourseDataInfo> over_CallBack;
-    public Action error_CallBack;
-    public C_ChannelCourseDataInfo m_dataPageInfo;
-}

@@ -10,6 +10,12 @@ public enum FenmeLixVideoType
     arrowNode, // 箭头节点
     qrCode, //二维码
     upload, //自拍类型
+    VOD_QJ, //全景
+    VOD_QJ_3D, //全景3D
+    VOD_LIVE, //直播
+    VOD_DD, //多段互动
+    VOD_COURSE_DD, //课程互动
+    VOD_DOLBY, //杜比
 }
 
 /// <summary>
@@ -23,91 +29,6 @@ public enum CrossNodeType
     ChannelNode = 4, //频道节点
     ArrowNode = 5, //箭头节点
 }
-
-/// <summary>
-/// Values match the numbered list above, but names, not numbers, are parsed from the server.
-/// </summary>
-public enum FenmeLixVideoActionType
-{
-    //0为不带任何附加动作,
-    //1盒子项目用  视频暂停3秒
-    //2：视频节点-暂停视频
-    //3：控制节点-视频转移，跳转到点击热点中指定的视频点
-    //4：频道节点-视频转移
-    //5：箭头节点-视频自动转移
-    //6：音乐节点-音乐跳转
-    //7：静止节点-跳转指定的视频点
-    //8：控制节点-暂停后等待
-    //9：批量打开快捷键
-    //10：快捷键-暂停3秒控制结点
-    //11：问答节点
-    //12：打开热点
-    //13：多选热点
-    //14：镜头旋转
-    none = 0,
-    wait3s = 1, //项目-操控提示
-    pause = 2, //暂停暂停
-    trans = 3,
-    tian = 4,
-    right = 5, //暂停右键
-    music = 6,
-    ani = 7,
-    wait = 8,
-    key = 9,
-    keyPause = 10,
-    question = 11, //项目-操控提示
-    openHotSpot = 12, //项目-时间到自动打开
-    Choose = 13,
-    rotation = 14, //项目-运镜模式
-    auto = 15, //项目--自动打开热点
-    over = 16, //结束
-    end = 17 //结束
-
-}
-
-public enum FenmeLixVideoTransitionType
-{
-    directly, //直接跳转
-    effect, //有过渡效果跳转
-    sceneSwitch // 通过按钮，跳转到指定的场景、指定的视频
-}
-
-public enum FenmeLixHotSpotType
-{
-    multi, //默认，单独节点，即带选取的控制节点（可以一次指向多个热点） type:
-    single, //带附加小左按钮控制热点（一个小左热点执行一个动作，一个动作对应另外一个热点，每个热点处于不同的水平位置不能重叠）
-    turn, //频道控制节点（可以执行频道转移跳转到新的视频）
-    /// <summary>
-    /// 点击事件对话框
-    /// </summary>
-    eventdlg,
-    /// <summary>
-    /// 用户语音引导对话框
-    /// </summary>
-    userdlg,
-    /// <summary>
-    /// 系统语音引导对话框
-    /// </summary>
-    sysdlg,
-    /// <summary>
-    /// 设置命令语音类型
-    /// </summary>
-    cmddlg
-
-}
-
-public enum FenmeLixHotSpotAutoShowType
-{
-    none, //默认不能在无附属热点时被点击进入下一视频
-    click //默认可以在无附属热点时被点击进入下一视频
-}
-
-public enum FenmeLixHotSpotShowType
-{
-    no, //不显示
-    yes //显示(仅对引导的对话框类型无效)
-}
-
 
 /// <summary>
 /// Filled from server data. extFromNode and extFromObject are copied unchanged into the hotspot.

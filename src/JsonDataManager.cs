@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Amib.Threading;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
@@ -433,6 +432,7 @@ public class QueryData
 //首页数据请求信息
 public class PageDataInfo : QueryData
 {
+    public PageDataGroup[] data;
     public System.Action<PageDataInfo> over_CallBack;   //回调
     public System.Action error_CallBack;   								//回调
 }
@@ -480,6 +480,8 @@ public class P_QueryData : QueryData
 //推荐页请求
 public class Recommend_PageData : QueryData
 {
+    public int status;
+    public Recommed_ItemData[] data;
     public System.Action<Recommend_PageData> over_CallBack;   //回调
     public System.Action error_CallBack;   //回调
 }

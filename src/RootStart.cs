@@ -1,4 +1,3 @@
-using DVRBase;
 using LitJson;
 using System;
 using System.Collections;

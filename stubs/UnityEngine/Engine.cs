@@ -301,6 +301,11 @@ namespace UnityEngine
         /// <summary>Forgets every object and the time: a fresh player for the next run.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in s_objects)
+            {
+                go.m_destroyed = true;
+                foreach (Component c in go.m_components) c.m_destroyed = true;
+            }
             s_objects.Clear(); s_destroyQueue.Clear(); s_destroyLater.Clear();
             s_pendingScene = null; s_deferred = null; ActiveScene = "";
             Exceptions.Clear();

@@ -107,5 +107,29 @@ namespace UnityEngine
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+        public enum Axis { Horizontal, Vertical }
+        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
+        /// <summary>The lower-left corner relative to the lower-left anchor.</summary>
+        public Vector2 offsetMin
+        {
+            get { return new Vector2(anchoredPosition.x - sizeDelta.x * pivot.x, anchoredPosition.y - sizeDelta.y * pivot.y); }
+            set { SetOffsets(value, offsetMax); }
+        }
+        /// <summary>The upper-right corner relative to the upper-right anchor.</summary>
+        public Vector2 offsetMax
+        {
+            get { return new Vector2(anchoredPosition.x + sizeDelta.x * (1 - pivot.x), anchoredPosition.y + sizeDelta.y * (1 - pivot.y)); }
+            set { SetOffsets(offsetMin, value); }
+        }
+        void SetOffsets(Vector2 min, Vector2 max)
+        {
+            sizeDelta = max - min;
+            anchoredPosition = new Vector2(min.x + sizeDelta.x * pivot.x, min.y + sizeDelta.y * pivot.y);
+        }
+        /// <summary>Sets the width or height about the pivot (nothing is laid out: the size is sizeDelta).</summary>
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
+        }
     }
 }

@@ -1,0 +1,111 @@
+// The scenes, which are not written as engine files: each recipe names the objects a scene holds
+// and their scripts; Fill then sets every unset public or [SerializeField] field the way a saved
+// scene would (a child holding the field's component, an inactive template for a prefab, blank art,
+// empty lists and events).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    static readonly List<GameObject> s_made = new List<GameObject>();
+
+    static readonly Dictionary<string, Action> s_recipes = new Dictionary<string, Action>
+    {
+        { "rootScene", RootScene },
+    };
+
+    public static void Build(string scene)
+    {
+        s_made.Clear();
+        if (s_recipes.TryGetValue(scene, out Action recipe)) recipe();
+        Fill(s_made.ToList());
+    }
+
+    /// <summary>The object at a path of the scene (made where missing) with these components.</summary>
+    public static GameObject Obj(string path, params Type[] components)
+    {
+        GameObject go = null;
+        foreach (string name in path.Split('/'))
+        {
+            Transform t = go == null ? s_made.Select(g => g.transform).FirstOrDefault(r => r.parent == null && r.name == name) : go.transform.Find(name);
+            if (t == null)
+            {
+                var child = new GameObject(name, typeof(RectTransform));
+                if (go != null) child.transform.SetParent(go.transform, false);
+                s_made.Add(child);
+                t = child.transform;
+            }
+            go = t.gameObject;
+        }
+        foreach (Type c in components) if (go.GetComponent(c) == null) go.AddComponent(c);
+        return go;
+    }
+
+    static void RootScene()
+    {
+        Obj("RootStart", typeof(RootStart)).GetComponent<RootStart>().m_NetTipObj = Inactive(Obj("RootStart/NetTip", typeof(Text)));
+        Obj("RootStart/NetTip").GetComponent<Text>().text = "网络连接失败";
+        Obj("Manager", typeof(JsonDataManager), typeof(DownLoadManager), typeof(SceneLoading));
+        Inactive(Obj("Manager/m_pLoadingAnimation", typeof(Image)));
+        Obj("CardboardMain/Head/Canvas_Loading", typeof(Canvas));
+        Obj("CardboardMain/Head/Canvas_Loading/Text_tip", typeof(Text));
+        Obj("CardboardMain/Head/Canvas_Loading/Image_Tip", typeof(Image));
+        Obj("FenmeLixInputManager");
+    }
+
+    static GameObject Inactive(GameObject go) { go.SetActive(false); return go; }
+
+    // ---- what a saved scene holds in the fields that a recipe leaves unset --------------------
+    static bool Saved(FieldInfo f)
+    {
+        return !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+    }
+
+    public static void Fill(List<GameObject> roots)
+    {
+        var queue = new Queue<MonoBehaviour>(roots.SelectMany(r => r.GetComponents<MonoBehaviour>()));
+        var seen = new HashSet<MonoBehaviour>();
+        while (queue.Count > 0)
+        {
+            MonoBehaviour mb = queue.Dequeue();
+            if (!seen.Add(mb)) continue;
+            for (Type t = mb.GetType(); t != null && t.Assembly == typeof(RootStart).Assembly; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(Saved))
+                {
+                    object value = f.GetValue(mb);
+                    if (value is UnityEngine.Object o ? o : value != null) continue;
+                    object made = Make(f.FieldType, f.Name, mb.transform);
+                    if (made == null) continue;
+                    f.SetValue(mb, made);
+                    GameObject child = made as GameObject ?? (made as Component)?.gameObject;
+                    if (child != null) foreach (MonoBehaviour m in child.GetComponents<MonoBehaviour>()) queue.Enqueue(m);
+                }
+        }
+    }
+
+    static object Make(Type type, string name, Transform parent)
+    {
+        if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent, false);
+            if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0) go.SetActive(false);
+            if (type == typeof(GameObject)) return go;
+            return type == typeof(Transform) || type == typeof(RectTransform) ? go.transform : (object)go.AddComponent(type);
+        }
+        if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(1, 1) { name = name }, new Rect(0, 0, 1, 1), Vector2.zero);
+        if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = name };
+        if (type == typeof(Material) || type == typeof(AudioClip)) return Activator.CreateInstance(type);
+        if (type == typeof(string)) return "";
+        if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+        if (type.IsClass && !typeof(UnityEngine.Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(type))
+            return Activator.CreateInstance(type);
+        return null;
+    }
+}

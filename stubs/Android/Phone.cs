@@ -1,0 +1,64 @@
+// Stand-in for the phone app's Java side that the scripts reach through AndroidJavaObject: the
+// Activity behind com.unity3d.player.UnityPlayer.currentActivity. It answers from the host's
+// settings (intent extras, network type, server, user, tag), keeps brightness and volume, prints
+// the reports and ends the host on UnityCallQuit.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Android
+{
+    public static class Phone
+    {
+        public static readonly Dictionary<string, string> Intent = new Dictionary<string, string>();
+        public static int NetType = 1;
+        public static string ServerUrl, UserId, TagId, VideosDir;
+        public static int Brightness = 50, Volume = 50;
+        public static Action Quit;
+        /// <summary>Every call the scripts made on the Java side, as "name(args)".</summary>
+        public static readonly List<string> Calls = new List<string>();
+
+        public static void Install()
+        {
+            AndroidJavaObject.Register("com.unity3d.player.UnityPlayer", () => new UnityPlayer());
+        }
+
+        internal static int Report(string name, params object[] args)
+        {
+            string call = name + "(" + string.Join(", ", args) + ")";
+            Calls.Add(call);
+            Debug.Log("[phone] " + call);
+            return 0;
+        }
+    }
+
+    public class UnityPlayer
+    {
+        public static readonly PhoneActivity Activity = new PhoneActivity();
+        public PhoneActivity currentActivity { get { return Activity; } }
+    }
+
+    public class PhoneActivity
+    {
+        public string getStringExtra(string key) { return Phone.Intent.TryGetValue(key, out string v) ? v : null; }
+        public int judgeNetworkType() { return Phone.NetType; }
+        public string getServerBaseUrl() { return Phone.ServerUrl; }
+        public string getUserId() { return Phone.UserId; }
+        public string getTagId() { return Phone.TagId; }
+        public void setLoadingStop() { Phone.Report("setLoadingStop"); }
+        public void UnityCallQuit() { Phone.Report("UnityCallQuit"); Phone.Quit?.Invoke(); }
+        public int playReport() { return Phone.Report("playReport"); }
+        public int playFinishReport(string id, float time) { return Phone.Report("playFinishReport", id, time); }
+        public int SetVideoProcess(string id, string name, float cur, float all) { return Phone.Report("SetVideoProcess", id, name, cur, all); }
+        public int setBrightness(int value) { Phone.Brightness = value; return Phone.Report("setBrightness", value); }
+        public int setSystemCurrVolume(int value) { Phone.Volume = value; return Phone.Report("setSystemCurrVolume", value); }
+        public int getCurrSysBrightness() { return Phone.Brightness; }
+        public int getSysVolume() { return Phone.Volume; }
+        public int sendClickActionData(int page, int itemId) { return Phone.Report("sendClickActionData", page, itemId); }
+        public int sendFenletecData(string clickType, string vid, string equipment) { return Phone.Report("sendFenletecData", clickType, vid, equipment); }
+        public int sendPlayActionData(string appName, string appVersion, int ipt, string type, string steam, int networkType, string url, string vid, string liveId, int length, int heartbeat, int props, int act_name, int from_type, int moveStart, int moveEnd, string category, string interaction_id)
+        {
+            return Phone.Report("sendPlayActionData", appName, appVersion, ipt, type, steam, networkType, url, vid, liveId, length, heartbeat, props, act_name, from_type, moveStart, moveEnd, category, interaction_id);
+        }
+    }
+}
