@@ -17,6 +17,7 @@ public static class Scenes
     static readonly Dictionary<string, Action> s_recipes = new Dictionary<string, Action>
     {
         { "rootScene", RootScene },
+        { "startnew", StartNew },
     };
 
     public static void Build(string scene)
@@ -50,12 +51,53 @@ public static class Scenes
     {
         Obj("RootStart", typeof(RootStart)).GetComponent<RootStart>().m_NetTipObj = Inactive(Obj("RootStart/NetTip", typeof(Text)));
         Obj("RootStart/NetTip").GetComponent<Text>().text = "网络连接失败";
-        Obj("Manager", typeof(JsonDataManager), typeof(DownLoadManager), typeof(SceneLoading));
+        Obj("Manager", typeof(JsonDataManager), typeof(DownLoadManager), typeof(SceneLoading), typeof(LocalVideoDataManger));
         Inactive(Obj("Manager/m_pLoadingAnimation", typeof(Image)));
+        Obj("CardboardMain", typeof(PlayerHead)).GetComponent<PlayerHead>().HeadObj = Obj("CardboardMain/Head");
         Obj("CardboardMain/Head/Canvas_Loading", typeof(Canvas));
         Obj("CardboardMain/Head/Canvas_Loading/Text_tip", typeof(Text));
         Obj("CardboardMain/Head/Canvas_Loading/Image_Tip", typeof(Image));
-        Obj("FenmeLixInputManager");
+        Obj("FenmeLixInputManager", typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule),
+            typeof(FenmeLixInputManager), typeof(AndroidCallback), typeof(JoystickInput));
+    }
+
+    /// <summary>The home page: the video tiles, the channel models, quit, the decoration.</summary>
+    static void StartNew()
+    {
+        Obj("FirstPageDataManger", typeof(FirstPageDataManger));
+        MainPageLogic page = Obj("Canvas", typeof(MainPageLogic)).GetComponent<MainPageLogic>();
+        float[,] at = { { -300, 100 }, { -100, 150 }, { 100, 150 }, { 300, 150 }, { -100, 0 }, { 100, 0 } };
+        for (int i = 0; i < at.GetLength(0); i++) page.m_crossNodeList.Add(Tile("Canvas/Tile" + i, at[i, 0], at[i, 1]));
+        string[] models = { "model_Hudong", "model_VR", "model_3D", "model_Local", "model_FENLETEC" };
+        string[] labels = { "互动", "VR", "3D", "本地", "课程" };
+        for (int i = 0; i < models.Length; i++)
+        {
+            CrossNode model = Tile("Canvas/" + models[i], -300 + 150 * i, -150);
+            model.m_itemText.text = labels[i];
+            model.NodeType = CrossNodeType.ChannelNode;
+            model.ifModel = true;
+            model.ifLocal = models[i] == "model_Local";
+            typeof(MainPageLogic).GetField(models[i]).SetValue(page, model.gameObject);
+        }
+        CrossNode quit = Tile("Canvas/btn_Quit", 0, -300);
+        quit.NodeType = CrossNodeType.CtrNode_Quit;
+        CtrlUINavgation nav = quit.gameObject.AddComponent<CtrlUINavgation>();
+        nav.m_Selectable = quit;
+        nav.up = true;
+        page.btn_Quit = quit.gameObject;
+        page.m_FirstSelectObj = page.m_crossNodeList[0].gameObject;
+        Obj("SelectableManager", typeof(FenmeLixSelectableManager)).GetComponent<FenmeLixSelectableManager>().m_DefaultSelected = page.m_crossNodeList[0];
+        Obj("Decoration", typeof(SceneDecoration));
+    }
+
+    /// <summary>A tile: its image, its title and its highlight.</summary>
+    static CrossNode Tile(string path, float x, float y)
+    {
+        CrossNode node = Obj(path, typeof(Image), typeof(CrossNode)).GetComponent<CrossNode>();
+        node.transform.localPosition = new Vector3(x, y, 0);
+        node.m_itemText = Obj(path + "/Text", typeof(Text)).GetComponent<Text>();
+        node.m_itemSelect = Inactive(Obj(path + "/Select", typeof(Image)));
+        return node;
     }
 
     static GameObject Inactive(GameObject go) { go.SetActive(false); return go; }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DVR;
 using System;
 /// <summary>
 /// A single channel button filled once from channel data, with a remote or local icon.

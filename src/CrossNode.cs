@@ -239,7 +239,7 @@ public class CrossNode : CrossNodeBase
                         }
                         else
                         {
-                            StartCoroutine(IsPlayLive("http://api.videoservice.example/time", m_pVideoData));
+                            StartCoroutine(IsPlayLive(PlayerData.m_strLiveTimeUrl, m_pVideoData));
                         }
                     }
                 }

@@ -6,7 +6,7 @@ public class FirstInputCtr : INVRInputBase
 {
     private CrossNodeBase _selectedNode;
     public CrossNodeBase m_ImageBig;
-    public ChannelAnimation m_CA;
+    public ChannelAnimNew m_CA;
     public GameObject m_SelectedNode;//选台框
     private EventTriggerListener m_SelectChannelListener;
     // Use this for initialization
@@ -77,7 +77,7 @@ public class FirstInputCtr : INVRInputBase
         {
             // From the controls, Up goes to the first channel when the channel animation is
             // showing, otherwise to (3,3).
-            if (m_CA.m_bShow)
+            if (m_CA.m_showState)
                 selectIndex = new Vector2(5, 1);
             else
                 selectIndex = new Vector2(3, 3);
@@ -127,7 +127,7 @@ public class FirstInputCtr : INVRInputBase
         {
             // With channels showing, Left from the controls jumps to channel 1; otherwise it
             // toggles between the two control buttons.
-            if (m_CA.m_bShow)
+            if (m_CA.m_showState)
                 selectIndex = new Vector2(5, 1);
             else
                 selectIndex = new Vector2(4, _selectedNode.Index.y == 1 ? 2 : 1);
@@ -159,7 +159,7 @@ public class FirstInputCtr : INVRInputBase
         }
         else if (_selectedNode.Index.x == 4)
         {
-            if (m_CA.m_bShow)
+            if (m_CA.m_showState)
                 selectIndex = new Vector2(5, 10);
             else
                 selectIndex = new Vector2(4, _selectedNode.Index.y == 1 ? 2 : 1);

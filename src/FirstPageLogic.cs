@@ -60,6 +60,11 @@ public class FirstPageLogic : MonoBehaviour {
         Singleton<Client>.Instance.EscEvent -= this.QuitCallBack;
     }
 
+    void ResetLigit()
+    {
+        AndroidCallback.GetInstance().LightChangeCallback("0");
+    }
+
     private void InitUI()
     {
         // Fixed local positions for the quit and channel icons override the scene layout.
@@ -150,7 +155,7 @@ public class FirstPageLogic : MonoBehaviour {
         Debug.Log("ChannelOnClick");
 
         // 频道展示或隐藏
-        ChannelAnimation script = m_pChannelPanel.GetComponent<ChannelAnimation>();
+        ChannelAnimNew script = m_pChannelPanel.GetComponent<ChannelAnimNew>();
 
         // Hiding the panel moves the canvas tree to the "UI" layer; showing it moves the tree to
         // "Default".
@@ -160,15 +165,15 @@ public class FirstPageLogic : MonoBehaviour {
             GameObject pTemp = pImageChannel.transform.parent.gameObject;  // canvasFirst
 
             // show
-            if (script.m_bShow)
+            if (script.m_showState)
             {
-                script.StartHide();
+                script.Hide();
 
                 ChangeChildLayer(pTemp, "UI");  // 玩法上更改 
             }
             else  // hide
             {
-                script.StartShow();
+                script.Show();
                 ChangeChildLayer(pTemp, "Default");
             }
         }

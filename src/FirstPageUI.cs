@@ -14,15 +14,20 @@ public class FirstPageUI : MonoBehaviour
 	{
 		// The two requests are independent, and nothing here depends on which callback arrives
 		// first.
-		JsonDataManager.GetInstance().GetFirstData(JsonDataType.FirstPage,JsonDataCallBack);
+		JsonDataManager.GetInstance().GetFirstData(JsonDataType.FirstPage,JsonDataCallBack, JsonDataErrorCallBack);
 
-        JsonDataManager.GetInstance().GetChannelListData("1", JsonDataType.ChannelData, ChannelJsonDataCallBack);
+        JsonDataManager.GetInstance().GetChannelListData("1", JsonDataType.ChannelData, ChannelJsonDataCallBack, JsonDataErrorCallBack);
 
 
 		// Invoke calls the method by its name string, so renaming ResetLigit without updating this
 		// string stops it from running, with no compile error.
 		Invoke ("ResetLigit", 0.5f);
 	}
+
+    void JsonDataErrorCallBack()
+    {
+        ShowTip("没有网络，请返回并连接网络再试。");
+    }
 
     void ResetLigit()
     {
@@ -197,7 +202,7 @@ public class FirstPageUI : MonoBehaviour
         // not survive the switch to playScene.
         GlobleData.GetInstance().m_pDetailItemData = pNode.m_pVideoData;
         // Records which scene the player was opened from.
-        GlobleData.GetInstance().m_strLastSceneName = "start";
-        SceneLoading.GetInstance().ChangeToScene("playScene", FenmeLix.FenmeLixVideoTransitionType.FadeToBlack);
+        GlobleData.GetInstance().m_strLastSceneName = "startnew";
+        SceneLoading.GetInstance().ChangeToScene("playScene", FenmeLixVideoTransitionType.toDark);
     }
 }

@@ -2,8 +2,6 @@ using System;
 using LitJson;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Video;
-using VideoPlayer;
 
 [Serializable]
 public class LocalVideoDataManger : MonoBehaviour

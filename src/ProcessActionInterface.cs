@@ -41,6 +41,7 @@ public enum ActionType
 public enum ClickActionType
 {
     kong = 0,
+    UI_OPERATION = 2000, //界面操作
     tuijian = 31,
     mingxing = 10001,
     yinyue = 10004,

@@ -1,5 +1,5 @@
-// Stand-in for Unity's WWW (real HTTP; a request is delivered on the frame after its answer
-// arrives) and the asset types, kept as plain holders: a texture keeps its bytes and the size read
+// Stand-in for Unity's WWW (real HTTP and file:// URLs; a request is delivered on the frame after
+// its answer arrives) and the asset types, kept as plain holders: a texture keeps its bytes and the size read
 // from its PNG header; nothing is decoded or drawn.
 using System;
 using System.Collections.Generic;
@@ -20,13 +20,19 @@ namespace UnityEngine
         public byte[] bytes { get; private set; } = new byte[0];
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+        public Texture2D texture { get { var t = new Texture2D(2, 2) { name = url.Substring(url.LastIndexOf('/') + 1) }; t.LoadImage(bytes); return t; } }
         public AssetBundle assetBundle { get { return AssetBundle.LoadFromMemory(bytes); } }
 
         public WWW(string url)
         {
             this.url = url;
-            try { m_task = s_client.GetAsync(url); }
+            if (url.StartsWith("file://"))
+            {
+                string path = url.Substring(7);
+                if (System.IO.File.Exists(path)) bytes = System.IO.File.ReadAllBytes(path);
+                else error = "Couldn't open file " + path;
+            }
+            else try { m_task = s_client.GetAsync(url); }
             catch (Exception e) { error = e.Message; }
             s_pending.Add(this);
         }
@@ -109,8 +115,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Stand-in for an asset bundle. Its file is the plainest format that holds named objects: lines
-    /// of "Type name path", where path names a file beside the bundle's URL that holds a
-    /// texture's bytes (see stubs/data).
+    /// of "Texture2D name base64-of-the-PNG" or "GameObject name".
     /// </summary>
     public class AssetBundle : Object
     {

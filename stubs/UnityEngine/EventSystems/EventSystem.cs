@@ -1,6 +1,6 @@
 // Stand-in for Unity's event system (UnityEngine.EventSystems): UIBehaviour, the EventSystem that
-// keeps the current selection, and the standalone input module's keyboard part (Submit and the
-// arrow keys/axes reach the selection as submit and move events). Nothing is drawn or ray-cast.
+// keeps the current selection, and the standalone input module's keyboard part (the arrow keys/axes
+// move the selection, Submit clicks it). Nothing is drawn or ray-cast.
 using System;
 using System.Collections.Generic;
 
@@ -65,7 +65,7 @@ namespace UnityEngine.EventSystems
     /// <summary>
     /// The keyboard and joystick part of Unity's input module, on the EventSystem's object. Each
     /// frame: update-selected to the selection, a move when a direction is pressed (a held axis
-    /// repeats after 0.5 s, then 10 times a second), submit when Submit goes down.
+    /// repeats after 0.5 s, then 10 times a second), a click when Submit goes down.
     /// </summary>
     public class StandaloneInputModule : UIBehaviour
     {
@@ -80,7 +80,7 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(es.currentSelectedGameObject, new BaseEventData(es), ExecuteEvents.updateSelectedHandler);
             SendMove(es);
             if (Input.GetButtonDown("Submit"))
-                ExecuteEvents.Execute(es.currentSelectedGameObject, new BaseEventData(es), ExecuteEvents.submitHandler);
+                ExecuteEvents.Execute(es.currentSelectedGameObject, new PointerEventData(es), ExecuteEvents.pointerClickHandler);
         }
 
         void SendMove(EventSystem es)
