@@ -24,7 +24,6 @@ namespace UnityEngine
         [NonSerialized] readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value) { m_Bools[name] = value; }
-        public bool GetBool(string name) { return m_Bools.TryGetValue(name, out bool v) && v; }
         /// <summary>Back to the default state: the parameters return to their defaults.</summary>
         public void Rebind() { m_Bools.Clear(); }
         public void StartPlayback() { }
@@ -48,7 +47,7 @@ namespace UnityEngine
 
         public void Play()
         {
-            if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
+            if (!isActiveAndEnabled) { Debug.LogError("Can not play a disabled audio source"); return; }
             m_Playing = true;
             m_StartedAt = Time.unscaledTime;
         }

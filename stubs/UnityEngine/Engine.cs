@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal class Invocation { public string m_method; public float m_time; public float m_repeat; }
+        internal class Invocation { public string m_method; public float m_time; }
 
         static readonly List<GameObject> s_objects = new List<GameObject>();
         static readonly List<Object> s_destroyQueue = new List<Object>();
@@ -246,7 +246,6 @@ namespace UnityEngine
             Each("LateUpdate", mb => mb.m_started);
             RunCoroutines("end");
             EndOfFrame();
-            Input.EndFrame();
         }
 
         static void RunInvokes()
@@ -256,7 +255,7 @@ namespace UnityEngine
                 foreach (Invocation inv in mb.m_invokes.ToList())
                 {
                     if (mb.m_destroyed || Time.time < inv.m_time - 1e-4f || !mb.m_invokes.Contains(inv)) continue;
-                    if (inv.m_repeat > 0) inv.m_time += inv.m_repeat; else mb.m_invokes.Remove(inv);
+                    mb.m_invokes.Remove(inv);
                     MethodInfo m = FindMethod(mb.GetType(), inv.m_method);
                     if (m == null) Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + inv.m_method + " couldn't be called.");
                     else Call(mb, m, null);

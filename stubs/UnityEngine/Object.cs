@@ -17,7 +17,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_name; } set { m_name = value; } }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return m_id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override int GetHashCode() { return m_id; }
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && m_destroyed); }
@@ -171,11 +170,6 @@ namespace UnityEngine
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Transform t in transform.m_children.ToArray()) t.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            SendMessage(methodName, value, options);
-        }
 
         /// <summary>An active object by name, or by path from a root ("A/B/C", "/A/B").</summary>
         public static GameObject Find(string name)
@@ -193,8 +187,6 @@ namespace UnityEngine
             return Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) { return Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
     }
 
     public class Component : Object
@@ -217,7 +209,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null) { m_gameObject.BroadcastMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -242,8 +233,6 @@ namespace UnityEngine
         internal readonly List<Engine.Invocation> m_invokes = new List<Engine.Invocation>();
         [NonSerialized] internal bool m_awoken, m_started, m_onEnabled;
 
-        public bool useGUILayout { get; set; }
-        public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -260,11 +249,8 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { foreach (Coroutine c in m_coroutines) if (c.m_methodName == methodName) c.m_stopped = true; }
         public void StopAllCoroutines() { foreach (Coroutine c in m_coroutines) c.m_stopped = true; }
 
-        public void Invoke(string methodName, float time) { m_invokes.Add(new Engine.Invocation { m_method = methodName, m_time = Time.time + time, m_repeat = -1 }); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { m_invokes.Add(new Engine.Invocation { m_method = methodName, m_time = Time.time + time, m_repeat = repeatRate }); }
+        public void Invoke(string methodName, float time) { m_invokes.Add(new Engine.Invocation { m_method = methodName, m_time = Time.time + time }); }
         public void CancelInvoke() { m_invokes.Clear(); }
         public void CancelInvoke(string methodName) { m_invokes.RemoveAll(i => i.m_method == methodName); }
-        public bool IsInvoking() { return m_invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return m_invokes.Any(i => i.m_method == methodName); }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
 
         internal static void Advance()
         {
@@ -40,12 +39,12 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A key that the host presses is down and held for one frame and up the next. Buttons and axes
+    /// A key that the host presses is down and held for one frame. Buttons and axes
     /// follow Unity's default input settings; an axis that the host sets keeps its value.
     /// </summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> s_queued = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_queued = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
         static readonly Dictionary<string, KeyCode[]> s_buttons = new Dictionary<string, KeyCode[]>
         {
@@ -60,21 +59,15 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            s_up.Clear();
-            s_up.UnionWith(s_down);
             s_down.Clear();
             s_down.UnionWith(s_queued);
             s_queued.Clear();
         }
-        internal static void EndFrame() { }
-        internal static void Reset() { s_queued.Clear(); s_down.Clear(); s_up.Clear(); s_axes.Clear(); }
+        internal static void Reset() { s_queued.Clear(); s_down.Clear(); s_axes.Clear(); }
 
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
         public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
         public static bool GetButtonDown(string name) { return Keys(name).Any(GetKeyDown); }
-        public static bool GetButton(string name) { return Keys(name).Any(GetKey); }
-        public static bool GetButtonUp(string name) { return Keys(name).Any(GetKeyUp); }
         static KeyCode[] Keys(string name)
         {
             if (!s_buttons.TryGetValue(name, out KeyCode[] keys)) throw new ArgumentException("Input Button " + name + " is not setup.");
@@ -104,7 +97,6 @@ namespace UnityEngine
     {
         public static Action<string> Output = Console.WriteLine;
         public static void Log(object message) { Output(Convert.ToString(message)); }
-        public static void LogWarning(object message) { Output("Warning: " + message); }
         public static void LogError(object message) { Output("Error: " + message); }
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's selectable controls (UnityEngine.UI): Navigation, Selectable with
 // interactable and key navigation (explicit targets, or the nearest selectable in that direction),
-// Button (onClick on click or submit) and Slider. Nothing is drawn: the look of a state is the
+// and Slider. Nothing is drawn: the look of a state is the
 // scripts' business.
 using System;
 using System.Collections.Generic;
@@ -117,20 +117,6 @@ namespace UnityEngine.UI
         public virtual void OnPointerExit(PointerEventData eventData) { }
         public virtual void OnSelect(BaseEventData eventData) { }
         public virtual void OnDeselect(BaseEventData eventData) { }
-    }
-
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
-    {
-        readonly UnityEvent m_OnClick = new UnityEvent();
-        public UnityEvent onClick { get { return m_OnClick; } }
-
-        public void OnPointerClick(PointerEventData eventData) { Press(); }
-        public void OnSubmit(BaseEventData eventData) { Press(); }
-
-        void Press()
-        {
-            if (isActiveAndEnabled && IsInteractable()) m_OnClick.Invoke();
-        }
     }
 
     /// <summary>
