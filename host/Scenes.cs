@@ -18,6 +18,7 @@ public static class Scenes
     {
         { "rootScene", RootScene },
         { "startnew", StartNew },
+        { "channelScene", ChannelScene },
     };
 
     public static void Build(string scene)
@@ -88,6 +89,89 @@ public static class Scenes
         page.m_FirstSelectObj = page.m_crossNodeList[0].gameObject;
         Obj("SelectableManager", typeof(FenmeLixSelectableManager)).GetComponent<FenmeLixSelectableManager>().m_DefaultSelected = page.m_crossNodeList[0];
         Obj("Decoration", typeof(SceneDecoration));
+    }
+
+    /// <summary>
+    /// The channel page: the title, the menu button, the pages of cards (spawned from the page and
+    /// card prefabs into a row), the arrows (the next page on the right), quit, the robot below,
+    /// the empty tip, the local play-mode picker and the channel menu.
+    /// </summary>
+    static void ChannelScene()
+    {
+        Obj("ChannelPageDataManger", typeof(ChannelPageDataManger));
+        ChangePageLogic page = Obj("Canvas", typeof(ChangePageLogic)).GetComponent<ChangePageLogic>();
+        page.m_channelTitle = Obj("Canvas/Text_title", typeof(Text)).GetComponent<Text>();
+        CrossNode select = Label(Tile("Canvas/Btn_Select", 300, 150), "分类", CrossNodeType.CtrNode_Select);
+        page.m_Btn_Select = select.gameObject;
+        page.m_contentScroll = Obj("Canvas/Scroll", typeof(CanvasGroup)).GetComponent<CanvasGroup>();
+        page.m_pObjContent = Obj("Canvas/Scroll/Content", typeof(ChannelUINavgation), typeof(HorizontalLayoutGroup));
+        page.m_pObjContent.GetComponent<HorizontalLayoutGroup>().spacing = 1;
+        Inactive(Obj("Prefabs"));
+        ((RectTransform)Obj("Prefabs/PanelPage").transform).sizeDelta = new Vector2(170, 60);
+        page.m_PanelPageObj = Obj("Prefabs/PanelPage");
+        page.m_ItemObj = Tile("Prefabs/Item", 0, 0).gameObject;
+        CrossNode right = Arrow("Canvas/Btn_Right", -100, "上一页"), left = Arrow("Canvas/Btn_Left", 100, "下一页");
+        CrossNode quit = Label(Tile("Canvas/Btn_Quit", 250, -80), "返回", CrossNodeType.CtrNode_Quit);
+        page.m_Btn_Right = right.gameObject;
+        page.m_Btn_Left = left.gameObject;
+        page.m_Btn_Quit = quit.gameObject;
+        ChannelUINavgation cards = page.m_pObjContent.GetComponent<ChannelUINavgation>();
+        cards.m_MoveLeft = left;
+        cards.m_MoveRight = right;
+        cards.m_Quit = quit;
+        page.m_RobotSelectable = Obj("Canvas/Robot", typeof(Image), typeof(Selectable), typeof(CtrlUINavgation));
+        page.m_RobotSelectable.transform.localPosition = new Vector3(0, -160, 0);
+        CtrlUINavgation robot = page.m_RobotSelectable.GetComponent<CtrlUINavgation>();
+        robot.m_Selectable = page.m_RobotSelectable.GetComponent<Selectable>();
+        robot.up = true;
+        page.m_Tips = Obj("Canvas/Tips", typeof(Text));
+        page.m_Tips.GetComponent<Text>().text = "暂无内容";
+        page.m_channelBack = Inactive(Obj("Canvas/ChannelBack", typeof(Image)));
+        page.m_LocalVideoSelect = Inactive(Obj("Canvas/LocalVideoSelect"));
+        string[] modes = { "Btn_2D", "Btn_3D", "Btn_QJ", "Btn_QJ_Horizontal", "Btn_QJ_Vertical", "Btn_Close" };
+        string[] names = { "2D", "3D", "全景", "全景横屏", "全景竖屏", "关闭" };
+        for (int i = 0; i < modes.Length; i++)
+        {
+            GameObject button = Obj("Canvas/LocalVideoSelect/" + modes[i], typeof(Image), typeof(Selectable));
+            button.transform.localPosition = new Vector3(-250 + 100 * i, 0, -20);
+            Obj("Canvas/LocalVideoSelect/" + modes[i] + "/Text", typeof(Text)).GetComponent<Text>().text = names[i];
+            typeof(ChangePageLogic).GetField(new[] { "m_2D", "m_3D", "m_QJ", "m_QJ_Hor", "m_QJ_Ver", "m_Close" }[i]).SetValue(page, button);
+        }
+        ChannelAnimNew menu = Obj("Canvas/ChannelMenu", typeof(ChannelAnimNew)).GetComponent<ChannelAnimNew>();
+        page.m_ChannelParent = menu.gameObject;
+        menu.m_ChannelNodeList = new List<ChannelNode>();
+        for (int i = 0; i < 6; i++)
+        {
+            CrossNode node = Tile("Canvas/ChannelMenu/Channel" + i, 400, 150 - 50 * i);
+            node.NodeType = CrossNodeType.ChannelNode;
+            ChannelNode channel = node.gameObject.AddComponent<ChannelNode>();
+            channel.m_text = node.m_itemText;
+            channel.m_image = node.GetComponent<Image>();
+            menu.m_ChannelNodeList.Add(channel);
+        }
+        menu.m_selectBtn = select;
+        menu.m_BtnLeft = left;
+        menu.m_BtnRight = right;
+        menu.m_BtnBack = quit;
+        menu.m_contentGroup = page.m_contentScroll;
+        menu.m_bg = Obj("Canvas/ChannelMenuBg", typeof(Image));
+        Obj("SelectableManager", typeof(FenmeLixSelectableManager)).GetComponent<FenmeLixSelectableManager>().m_DefaultSelected = quit;
+    }
+
+    /// <summary>A page arrow: its highlight is its first child, which the page hides at the ends.</summary>
+    static CrossNode Arrow(string path, float x, string text)
+    {
+        Obj(path + "/Select");
+        CrossNode arrow = Label(Tile(path, x, -80), text, CrossNodeType.ArrowNode);
+        arrow.gameObject.AddComponent<BoxCollider>();
+        return arrow;
+    }
+
+    static CrossNode Label(CrossNode node, string text, CrossNodeType type)
+    {
+        node.m_itemText.text = text;
+        node.NodeType = type;
+        return node;
     }
 
     /// <summary>A tile: its image, its title and its highlight.</summary>

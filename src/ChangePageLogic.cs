@@ -155,12 +155,14 @@ public class ChangePageLogic : MonoBehaviour
     }
 
     /// <summary>
-    /// Null data means no page is built. Focus goes to Quit and both arrows are switched off.
+    /// Null data means no page is built. The tip is shown, focus goes to Quit and both arrows are
+    /// switched off.
     /// </summary>
     void JsonDataCallBack(C_ChannelPageInfo pData)
 	{
         if(pData == null)
         {
+            m_Tips.SetActive(true);
             FenmeLixSelectableManager.Instance.SetDefaultSelectObject(m_Btn_Quit.GetComponent<Selectable>());
             if (PlayerData.CurInputType == InputType.Joystick)
             {
@@ -191,10 +193,11 @@ public class ChangePageLogic : MonoBehaviour
 
     void JSONDataErrorCallBack()
     {
-        // On a failed request the last held channel data is shown again. With none, nothing is
-        // built.
+        // On a failed request the last held channel data is shown again. With none, the page is
+        // left as for a channel without content.
         if (ChannelPageDataManger.Instance.m_data == null)
         {
+            JsonDataCallBack(null);
             return;
         }
         StartCoroutine(ShowContentView(ChannelPageDataManger.Instance.GetItemCount()));
@@ -259,6 +262,8 @@ public class ChangePageLogic : MonoBehaviour
 						// Cards sit 33 units apart starting at 16, so the five slots are at x =
 						// 16, 49, 82, 115 and 148.
 						objItem.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)(children * 33 + 16),-1.5f,0);
+						// ChannelInputCtr 按 Index(行,列) 找卡片，每行 4 个
+						objItem.GetComponent<CrossNode>().Index = new Vector2(children / 4 + 1, children % 4 + 1);
 					}
                     // Cards join m_PageItems in spawn order. Data is bound later by taking cards
                     // from the front of this list, and each bound card is removed from it.
@@ -322,11 +327,11 @@ public class ChangePageLogic : MonoBehaviour
         // the slide completes.
         m_pObjContent.GetComponent<RectTransform> ().DOMove (new Vector3(x, y, z), 0.5f).SetUpdate (true).SetEase (Ease.Linear).OnComplete(ChangeRobotNavgation);
 
-		// This button advances to the next page and binds that page's cards from the front of
-		// m_PageItems.
+		// This button advances to the next page and, the first time that page is reached, binds
+		// its cards from the front of m_PageItems.
 		m_nCurPage++;
 		for (int i = 0; i <= m_currPageCount [m_nCurPage - 1]; i++) {
-            if (m_PageItems.Count == 0) break;
+            if (m_PageItems.Count == 0 || m_PageItems[0].transform.parent != m_pObjContent.transform.GetChild(m_nCurPage - 1)) break;
             SetShowItemData(m_PageItems[0], m_nCurPage - 1, (m_nCurPage - 1) * 5 + i);
             m_PageItems.RemoveAt(0);
         }

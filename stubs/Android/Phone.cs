@@ -4,6 +4,9 @@
 // the reports and ends the host on UnityCallQuit.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 
 namespace Android
@@ -54,6 +57,29 @@ namespace Android
         public int setSystemCurrVolume(int value) { Phone.Volume = value; return Phone.Report("setSystemCurrVolume", value); }
         public int getCurrSysBrightness() { return Phone.Brightness; }
         public int getSysVolume() { return Phone.Volume; }
+        /// <summary>
+        /// The video files of the host's --videos folder (none without it), as the JSON list of the
+        /// phone's local videos: id, title, path, mimeType and localPath, the thumbnail (a .png of the
+        /// same name beside the video, when there is one).
+        /// </summary>
+        public string getLocalVideoList()
+        {
+            var list = new List<Dictionary<string, object>>();
+            foreach (string file in Phone.VideosDir == null ? new string[0] : Directory.GetFiles(Path.GetFullPath(Phone.VideosDir)).OrderBy(f => f, StringComparer.Ordinal).ToArray())
+            {
+                if (!s_videoTypes.TryGetValue(Path.GetExtension(file).ToLowerInvariant(), out string mimeType)) continue;
+                string thumb = Path.ChangeExtension(file, ".png");
+                list.Add(new Dictionary<string, object> { { "id", list.Count + 1 }, { "title", Path.GetFileNameWithoutExtension(file) },
+                    { "path", file }, { "mimeType", mimeType }, { "localPath", File.Exists(thumb) ? thumb : "" } });
+            }
+            return JsonSerializer.Serialize(list);
+        }
+
+        static readonly Dictionary<string, string> s_videoTypes = new Dictionary<string, string>
+        {
+            { ".mp4", "video/mp4" }, { ".mkv", "video/x-matroska" }, { ".avi", "video/x-msvideo" }, { ".mov", "video/quicktime" }, { ".3gp", "video/3gpp" },
+        };
+
         public int sendClickActionData(int page, int itemId) { return Phone.Report("sendClickActionData", page, itemId); }
         public int sendFenletecData(string clickType, string vid, string equipment) { return Phone.Report("sendFenletecData", clickType, vid, equipment); }
         public int sendPlayActionData(string appName, string appVersion, int ipt, string type, string steam, int networkType, string url, string vid, string liveId, int length, int heartbeat, int props, int act_name, int from_type, int moveStart, int moveEnd, string category, string interaction_id)
