@@ -41,7 +41,9 @@ public static class Host
         Phone.Intent.Clear();
         Phone.Calls.Clear();
         Phone.NetType = 1;
+        Phone.Brightness = Phone.Volume = 50;
         Phone.ServerUrl = Phone.UserId = Phone.TagId = Phone.VideosDir = null;
+        MediaPlayerCtrl.VideoSeconds = 60f;
         Application.platform = RuntimePlatform.LinuxPlayer;
         Ended = false;
     }
@@ -63,6 +65,7 @@ public static class Host
                 case "--tag": Phone.TagId = v; break;
                 case "--net": Phone.NetType = int.Parse(v); break;
                 case "--videos": Phone.VideosDir = v; break;
+                case "--video-seconds": MediaPlayerCtrl.VideoSeconds = float.Parse(v); break;
                 default: throw new ArgumentException("unknown option " + args[i]);
             }
         }

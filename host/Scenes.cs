@@ -19,6 +19,8 @@ public static class Scenes
         { "rootScene", RootScene },
         { "startnew", StartNew },
         { "channelScene", ChannelScene },
+        { "playScene", PlayScene },
+        { "RecommendScene", RecommendScene },
     };
 
     public static void Build(string scene)
@@ -58,8 +60,10 @@ public static class Scenes
         Obj("CardboardMain/Head/Canvas_Loading", typeof(Canvas));
         Obj("CardboardMain/Head/Canvas_Loading/Text_tip", typeof(Text));
         Obj("CardboardMain/Head/Canvas_Loading/Image_Tip", typeof(Image));
-        Obj("FenmeLixInputManager", typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule),
-            typeof(FenmeLixInputManager), typeof(AndroidCallback), typeof(JoystickInput));
+        Obj("FenmeLixInputManager", typeof(JoystickInput), typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule),
+            typeof(FenmeLixInputManager), typeof(AndroidCallback));
+        Obj("Manager", typeof(RecommendPageDataManger));
+        Obj("CardboardMain/Head/Canvas_Cross/CenterCross", typeof(CenterCross));
     }
 
     /// <summary>The home page: the video tiles, the channel models, quit, the decoration.</summary>
@@ -172,6 +176,144 @@ public static class Scenes
         node.m_itemText.text = text;
         node.NodeType = type;
         return node;
+    }
+
+    /// <summary>
+    /// The play page: the players (sphere, left/right spheres), the head, joystick and hotspot
+    /// panels (one active at a time, as PlayPageLogic chooses), the network tip and its buttons,
+    /// the input controller; and the Resources prefab "HotSpot" of the timed hotspots.
+    /// </summary>
+    static void PlayScene()
+    {
+        Resources.Register("HotSpot", HotSpotPrefab);
+        PlayPageLogic page = Obj("PlayPageLogic", typeof(PlayPageLogic), typeof(ReportVideoPlayDataLogic)).GetComponent<PlayPageLogic>();
+        page.m_report = page.GetComponent<ReportVideoPlayDataLogic>();
+        page.m_pSphere_play = Obj("Sphere_play", typeof(MediaPlayerCtrl), typeof(MeshRenderer)).GetComponent<MediaPlayerCtrl>();
+        page.m_pSphere_play_left = Obj("Sphere_play_left", typeof(MediaPlayerCtrl), typeof(MeshRenderer)).GetComponent<MediaPlayerCtrl>();
+        page.m_pSphere_play_right = Obj("Sphere_play_right", typeof(MeshRenderer));
+
+        // the network tip: Return and Continue, told from menu nodes by Index.x == -1
+        page.m_uiCanvasTip = Inactive(Obj("Canvas_Tip/Image_tip", typeof(Image))).GetComponent<Image>();
+        Set(page, "Canvas_Tip/Image_tip", "m_pBack", "m_pTipText", "m_pReturnBtn", "m_pContinueBtn");
+        CrossNodeBase tipReturn = TipButton("Canvas_Tip/Image_tip/m_pReturnBtn", "返回", -15, 0);
+        CrossNodeBase tipContinue = TipButton("Canvas_Tip/Image_tip/m_pContinueBtn", "继续", 15, 1);
+
+        PlayerInputCtr input = Obj("PlayerInputCtr", typeof(PlayerInputCtr)).GetComponent<PlayerInputCtr>();
+        page.m_inputCtr = input;
+        input._selectedNode = Inactive(Obj("PlayerInputCtr/_selectedNode", typeof(CrossNodeBase))).GetComponent<CrossNodeBase>(); // none selected yet
+        input.m_tipsReturnBtn = tipReturn;
+        input.m_tipsContiueBtn = tipContinue;
+        input.m_tipsPanel = page.m_uiCanvasTip.gameObject;
+
+        // head control
+        PlayControlLogic head = Panel<PlayControlLogic>("Canvas_Head", page.m_pSphere_play);
+        page.m_headCanvas = head.m_uiCanvas;
+        page.m_headControl = head;
+        page.m_headPanel = head.playPanel = Obj("Canvas_Head/Panel");
+        Set(head, "Canvas_Head/Panel", "m_pPause", "m_pPauseTimer", "m_pPlay", "m_pLightAdd", "m_pLightSub", "m_pSoundSub", "m_pSoundAdd",
+            "m_pBtn2D", "m_pBtn3D", "m_pBtnReturn", "m_pCurTime", "m_pAllTime", "m_pSliderPlay");
+        head.m_pSoundPanel = DotPanel("Canvas_Head/Panel/Image_sound", "Text_sound");
+        head.m_pLightPanel = DotPanel("Canvas_Head/Panel/Image_light", "Text_light");
+        head.m_pSliderPlay.maxValue = 100;
+
+        // joystick, normal videos: play, volume/brightness menu (nodes (0,1) and (0,2)), slider
+        INVRPlayerCtr invr = Panel<INVRPlayerCtr>("Canvas_INVR", page.m_pSphere_play);
+        page.m_INVRCanvas = input.m_invrCanvas = invr.m_uiCanvas;
+        page.m_invrControl = invr;
+        page.m_invrPanel = Obj("Canvas_INVR/Panel");
+        invr.m_PlayerInputCtr = input;
+        Set(invr, "Canvas_INVR/Panel", "m_PlayPanel", "m_VolLightPanel", "m_SliderPanel");
+        Set(invr, "Canvas_INVR/Panel/m_PlayPanel", "m_pPause", "m_pPlay");
+        Set(invr, "Canvas_INVR/Panel/m_SliderPanel", "m_pCurTime", "m_pAllTime", "m_pSliderPlay");
+        Set(invr, "Canvas_INVR/Panel/m_VolLightPanel", "m_volLightBg", "m_volBtn", "m_lightBtn");
+        invr.m_playGroup = invr.m_PlayPanel.AddComponent<CanvasGroup>();
+        invr.m_sliderGroup = invr.m_SliderPanel.AddComponent<CanvasGroup>();
+        invr.m_pSoundPanel = DotPanel("Canvas_INVR/Panel/m_VolLightPanel/Image_sound", "Text_sound");
+        invr.m_pLightPanel = DotPanel("Canvas_INVR/Panel/m_VolLightPanel/Image_light", "Text_light");
+        MenuNode(invr.m_volBtn, 1);
+        MenuNode(invr.m_lightBtn, 2);
+        invr.m_pSliderPlay.maxValue = 100;
+
+        // joystick, VOD_DD and VOD_COURSE_DD
+        HotSpotPlayerCtr dd = Panel<HotSpotPlayerCtr>("Canvas_HotSpot", page.m_pSphere_play);
+        page.m_HotSpotInvrCanvas = dd.m_uiCanvas;
+        Set(dd, "Canvas_HotSpot", "m_PanelObj");
+        Set(dd, "Canvas_HotSpot/m_PanelObj", "m_pAllTime", "m_pCurTime", "m_pSliderPlay", "m_SliderHightLight", "m_BtnPlaySelected");
+        foreach (string button in new[] { "m_BtnPlay", "m_BtnBack", "m_SoundAddObj", "m_SoundSubObj", "m_LightAddObj", "m_LightSubObj" })
+            typeof(HotSpotPlayerCtr).GetField(button).SetValue(dd, Obj("Canvas_HotSpot/m_PanelObj/" + button, typeof(Image), typeof(Selectable)));
+        dd.m_pSoundPanel = DotPanel("Canvas_HotSpot/m_PanelObj/Image_sound", "Text_sound");
+        dd.m_pLightPanel = DotPanel("Canvas_HotSpot/m_PanelObj/Image_light", "Text_light");
+        dd.m_FirstSelectGameobjectList.Add(dd.m_BtnPlay);
+        dd.m_pSliderPlay.maxValue = 100;
+    }
+
+    /// <summary>An inactive canvas holding a control panel; its own canvas is the panel's m_uiCanvas,
+    /// its player the sphere until PlayPageLogic sets the one it plays.</summary>
+    static T Panel<T>(string path, MediaPlayerCtrl player) where T : PlayerCtr
+    {
+        T panel = Inactive(Obj(path, typeof(Canvas), typeof(T))).GetComponent<T>();
+        panel.m_uiCanvas = panel.GetComponent<Canvas>();
+        panel.m_pSpherePlayerCtrl_left = player;
+        return panel;
+    }
+
+    /// <summary>Sets the named fields of a script to children of a path, named after the fields.</summary>
+    static void Set(Component script, string path, params string[] fields)
+    {
+        foreach (string name in fields)
+        {
+            FieldInfo f = script.GetType().GetField(name);
+            GameObject go = Obj(path + "/" + name, f.FieldType == typeof(GameObject) ? new Type[0] : new[] { f.FieldType });
+            f.SetValue(script, f.FieldType == typeof(GameObject) ? (object)go : go.GetComponent(f.FieldType));
+        }
+    }
+
+    /// <summary>A tip button: a node at x with its label.</summary>
+    static CrossNodeBase TipButton(string path, string label, float x, int index)
+    {
+        CrossNodeBase node = Obj(path, typeof(CrossNodeBase)).GetComponent<CrossNodeBase>();
+        node.transform.localPosition = new Vector3(x, -10, 0);
+        node.Index = new Vector2(-1, index);
+        Obj(path + "/Text", typeof(Text)).GetComponent<Text>().text = label;
+        return node;
+    }
+
+    /// <summary>A button of the joystick menu: the node PlayerInputCtr finds by Index (0, n).</summary>
+    static void MenuNode(Image button, int n)
+    {
+        CrossNode node = button.gameObject.AddComponent<CrossNode>();
+        node.Index = new Vector2(0, n);
+        node.NodeType = CrossNodeType.CtrNode_Select;
+    }
+
+    /// <summary>A volume or brightness panel: 14 dots and the value's text.</summary>
+    static Image DotPanel(string path, string text)
+    {
+        for (int i = 1; i <= 14; i++) Inactive(Obj(path + "/Image_dot_" + i, typeof(Image)));
+        Obj(path + "/" + text, typeof(Text));
+        return Inactive(Obj(path, typeof(Image))).GetComponent<Image>();
+    }
+
+    /// <summary>The Resources prefab "HotSpot": Image_hot with its node and collider (blank art).</summary>
+    static UnityEngine.Object HotSpotPrefab()
+    {
+        var asset = new GameObject("Resources");
+        asset.SetActive(false);
+        var hotSpot = new GameObject("HotSpot", typeof(RectTransform));
+        hotSpot.transform.SetParent(asset.transform, false);
+        var image = new GameObject("Image_hot", typeof(RectTransform), typeof(Image), typeof(BoxCollider), typeof(CrossNode));
+        image.transform.SetParent(hotSpot.transform, false);
+        image.GetComponent<Image>().sprite = (Sprite)Make(typeof(Sprite), "hotspot", null);
+        return hotSpot;
+    }
+
+    /// <summary>The recommendations after a video: a tile each, the first selected under the joystick.</summary>
+    static void RecommendScene()
+    {
+        RecommendPageLogic page = Obj("Canvas", typeof(RecommendPageLogic)).GetComponent<RecommendPageLogic>();
+        for (int i = 0; i < 4; i++) page.m_crossNodeList.Add(Tile("Canvas/Tile" + i, -300 + 200 * i, 0));
+        foreach (CrossNode tile in page.m_crossNodeList) tile.m_itemImg = tile.GetComponent<Image>();
+        Obj("SelectableManager", typeof(FenmeLixSelectableManager)).GetComponent<FenmeLixSelectableManager>().m_DefaultSelected = page.m_crossNodeList[0];
     }
 
     /// <summary>A tile: its image, its title and its highlight.</summary>

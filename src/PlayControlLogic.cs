@@ -407,49 +407,7 @@ public class PlayControlLogic : PlayerCtr
 
     void ReturnBtn(GameObject pSender)
     {
-        //判断是不是从本地视频播放页面推送过来的
-        if (SceneManager.GetActiveScene().name == "localScene")
-        {
-            SendEndToAndriod();
-            if (LocalVideoDataManger.Instance.ifSelect)
-            {
-                SceneLoading.GetInstance().ChangeToScene("channelScene", FenmeLixVideoTransitionType.toDark);
-            }
-            else
-            {
-                SceneLoading.GetInstance().ChangeToScene("startnew", FenmeLixVideoTransitionType.toDark);
-            }
-        }
-        else
-        {
-            // While linked hotspot videos remain, return goes back within that chain instead of
-            // leaving the player scene.
-            if (Singleton<FenmeLixVideoManager>.Instance.LinkListPlayPageVideo.Count > 0 && FenmeLixHotSpotManager.Instance != null)
-            {
-                FenmeLixHotSpotManager.Instance.PlayBackVideo();
-            }
-            else
-            {
-                Singleton<FenmeLixVideoManager>.Instance.RestHotSpotVideoData();
-
-                SendPlayCountToAndriod();
-
-                // "android" and "RecommendScene" are not loaded directly. They map to the channel
-                // or start scene by IsCurChannelRight. Any other last scene is loaded by name.
-                if (GlobleData.GetInstance().m_strLastSceneName == "android")
-                {
-                    SceneLoading.GetInstance().ChangeToScene(GlobleData.GetInstance().IsCurChannelRight() ? "channelScene" : "startnew", FenmeLixVideoTransitionType.toDark);
-                }
-                else if (GlobleData.GetInstance().m_strLastSceneName == "RecommendScene")
-                {
-                    SceneLoading.GetInstance().ChangeToScene(GlobleData.GetInstance().IsCurChannelRight() ? "channelScene" : "startnew", FenmeLixVideoTransitionType.toDark);
-                }
-                else
-                {
-                    SceneLoading.GetInstance().ChangeToScene(GlobleData.GetInstance().m_strLastSceneName, FenmeLixVideoTransitionType.toDark);
-                }
-            }
-        }
+        SendToAndroid();
     }
     void ProgressCall(GameObject pSender)
     {

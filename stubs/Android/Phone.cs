@@ -1,7 +1,8 @@
 // Stand-in for the phone app's Java side that the scripts reach through AndroidJavaObject: the
 // Activity behind com.unity3d.player.UnityPlayer.currentActivity. It answers from the host's
 // settings (intent extras, network type, server, user, tag), keeps brightness and volume, prints
-// the reports and ends the host on UnityCallQuit.
+// the reports and ends the host on UnityCallQuit. The movie plug-in's Java object
+// (com.EasyMovieTexture.EasyMovieTexture) records the Dolby mode it is told.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,7 @@ namespace Android
         public static void Install()
         {
             AndroidJavaObject.Register("com.unity3d.player.UnityPlayer", () => new UnityPlayer());
+            AndroidJavaObject.Register("com.EasyMovieTexture.EasyMovieTexture", () => new EasyMovieTexture());
         }
 
         internal static int Report(string name, params object[] args)
@@ -86,5 +88,11 @@ namespace Android
         {
             return Phone.Report("sendPlayActionData", appName, appVersion, ipt, type, steam, networkType, url, vid, liveId, length, heartbeat, props, act_name, from_type, moveStart, moveEnd, category, interaction_id);
         }
+    }
+
+    /// <summary>The movie plug-in's Java object: records the Dolby mode it is told.</summary>
+    public class EasyMovieTexture
+    {
+        public void SetVideoDolbyType(bool on) { Phone.Report("SetVideoDolbyType", on); }
     }
 }
