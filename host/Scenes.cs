@@ -60,8 +60,8 @@ public static class Scenes
         Obj("CardboardMain/Head/Canvas_Loading", typeof(Canvas));
         Obj("CardboardMain/Head/Canvas_Loading/Text_tip", typeof(Text));
         Obj("CardboardMain/Head/Canvas_Loading/Image_Tip", typeof(Image));
-        Obj("FenmeLixInputManager", typeof(JoystickInput), typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule),
-            typeof(FenmeLixInputManager), typeof(AndroidCallback));
+        Obj("FenmeLixInputManager", typeof(FenmeLixInputManager), typeof(JoystickInput), typeof(AndroidCallback),
+            typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule));
         Obj("Manager", typeof(RecommendPageDataManger));
         Obj("CardboardMain/Head/Canvas_Cross/CenterCross", typeof(CenterCross));
     }

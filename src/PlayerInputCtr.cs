@@ -38,6 +38,9 @@ public class PlayerInputCtr : INVRInputBase {
 		// calling into a destroyed object.
 		Singleton<Client>.Instance.inputUp += InputUp;
 		Singleton<Client>.Instance.inputDown += InputDown;
+		Singleton<Client>.Instance.inputLeft += InputLeft;
+		Singleton<Client>.Instance.inputRight += InputRight;
+		Singleton<Client>.Instance.inputA += InputA;
 		Singleton<Client>.Instance.inputB += InputB;
 		Singleton<Client>.Instance.inputMenu += InputMenu;
 		Singleton<Client>.Instance.inputBack += InputBack;
@@ -56,6 +59,9 @@ public class PlayerInputCtr : INVRInputBase {
 	{
 		Singleton<Client>.Instance.inputUp -= InputUp;
 		Singleton<Client>.Instance.inputDown -= InputDown;
+		Singleton<Client>.Instance.inputLeft -= InputLeft;
+		Singleton<Client>.Instance.inputRight -= InputRight;
+		Singleton<Client>.Instance.inputA -= InputA;
 		Singleton<Client>.Instance.inputB -= InputB;
 		Singleton<Client>.Instance.inputMenu -= InputMenu;
 		Singleton<Client>.Instance.inputBack -= InputBack;

@@ -77,25 +77,23 @@ public class HomeTests
     }
 
     [Fact]
-    public void KeysBecomeClientEventsAndTheFirstSwitchesToTheJoystick()
+    public void KeysBecomeClientEventsAfterTheFirstSwitchesToTheJoystick()
     {
         new App().Wait(1.5f);
         var events = new List<string>();
         Client client = Singleton<Client>.Instance;
         client.inputchangeEvent += (key, type) => events.Add("change " + type);
-        client.inputUp += b => events.Add("up");
         client.inputRight += b => events.Add("right");
         client.inputA += (t, b) => events.Add("A");
         client.inputMenu += (t, b) => events.Add("menu");
         client.EscEvent += () => events.Add("esc");
-        client.EventHandlerJoysitcMenuClick += () => events.Add("joystick menu");
+        client.EventHandlerJoysitcSubmit += () => events.Add("joystick A");
+        client.EventHandlerJoysticRight += () => events.Add("joystick right");
         Host.Command("UpArrow");
-        Host.Command("RightArrow");
-        Host.Command("Menu");
-        Host.Command("JoystickButton5");
-        Host.Command("Escape");
-        Assert.Equal(new[] { "change Joystick", "up", "right", "menu", "joystick menu", "esc" }, events.ToArray());
         Assert.Equal(InputType.Joystick, PlayerData.CurInputType);
+        foreach (string key in new[] { "RightArrow", "Return", "Menu", "JoystickButton0", "axis Horizontal 1", "axis Horizontal 0", "Escape" })
+            Host.Command(key);
+        Assert.Equal(new[] { "change Joystick", "right", "A", "menu", "joystick A", "joystick right", "esc" }, events.ToArray());
     }
 
     [Fact]

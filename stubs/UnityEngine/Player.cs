@@ -39,20 +39,14 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A key that the host presses is down and held for one frame. Buttons and axes
-    /// follow Unity's default input settings; an axis that the host sets keeps its value.
+    /// A key that the host presses is down and held for one frame. The keyboard's keys are the
+    /// headset remote's; the joystick is its buttons (Submit is joystick button 0) and its axes
+    /// (Horizontal, Vertical), which keep the value the host sets.
     /// </summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> s_queued = new HashSet<KeyCode>(), s_down = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
-        static readonly Dictionary<string, KeyCode[]> s_buttons = new Dictionary<string, KeyCode[]>
-        {
-            { "Submit", new[] { KeyCode.Return, KeyCode.KeypadEnter, KeyCode.JoystickButton0 } },
-            { "Cancel", new[] { KeyCode.Escape, KeyCode.JoystickButton1 } },
-            { "Horizontal", new[] { KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.A, KeyCode.D } },
-            { "Vertical", new[] { KeyCode.DownArrow, KeyCode.UpArrow, KeyCode.S, KeyCode.W } },
-        };
 
         public static void Press(KeyCode key) { s_queued.Add(key); }
         public static void SetAxis(string name, float value) { s_axes[name] = value; }
@@ -67,20 +61,14 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
         public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetButtonDown(string name) { return Keys(name).Any(GetKeyDown); }
-        static KeyCode[] Keys(string name)
+        public static bool GetButtonDown(string name)
         {
-            if (!s_buttons.TryGetValue(name, out KeyCode[] keys)) throw new ArgumentException("Input Button " + name + " is not setup.");
-            return keys;
+            if (name != "Submit") throw new ArgumentException("Input Button " + name + " is not setup.");
+            return GetKeyDown(KeyCode.JoystickButton0);
         }
 
         public static float GetAxis(string name) { return GetAxisRaw(name); }
-        public static float GetAxisRaw(string name)
-        {
-            if (s_axes.TryGetValue(name, out float v) && v != 0f) return v;
-            KeyCode[] keys = Keys(name);
-            return (GetKey(keys[1]) || GetKey(keys[3]) ? 1f : 0f) - (GetKey(keys[0]) || GetKey(keys[2]) ? 1f : 0f);
-        }
+        public static float GetAxisRaw(string name) { return s_axes.TryGetValue(name, out float v) ? v : 0f; }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }

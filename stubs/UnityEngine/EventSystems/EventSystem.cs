@@ -64,8 +64,9 @@ namespace UnityEngine.EventSystems
 
     /// <summary>
     /// The keyboard and joystick part of Unity's input module, on the EventSystem's object. Each
-    /// frame: update-selected to the selection, a move when a direction is pressed (a held axis
-    /// repeats after 0.5 s, then 10 times a second), a click when Submit goes down.
+    /// frame: update-selected to the selection, a move when an arrow key or the joystick's axes
+    /// point somewhere (a held axis repeats after 0.5 s, then 10 times a second), a click when
+    /// Return or the joystick's Submit goes down.
     /// </summary>
     public class StandaloneInputModule : UIBehaviour
     {
@@ -79,18 +80,20 @@ namespace UnityEngine.EventSystems
             if (es.currentSelectedGameObject != null)
                 ExecuteEvents.Execute(es.currentSelectedGameObject, new BaseEventData(es), ExecuteEvents.updateSelectedHandler);
             SendMove(es);
-            if (Input.GetButtonDown("Submit"))
+            if (Input.GetKeyDown(KeyCode.Return) || Input.GetButtonDown("Submit"))
                 ExecuteEvents.Execute(es.currentSelectedGameObject, new PointerEventData(es), ExecuteEvents.pointerClickHandler);
         }
 
         void SendMove(EventSystem es)
         {
-            var move = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
+            var keys = new Vector2((Input.GetKeyDown(KeyCode.RightArrow) ? 1 : 0) - (Input.GetKeyDown(KeyCode.LeftArrow) ? 1 : 0),
+                (Input.GetKeyDown(KeyCode.UpArrow) ? 1 : 0) - (Input.GetKeyDown(KeyCode.DownArrow) ? 1 : 0));
+            var move = keys != Vector2.zero ? keys : new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
             MoveDirection dir = DirectionOf(move);
             if (dir == MoveDirection.None) { m_ConsecutiveMoveCount = 0; return; }
             float now = Time.unscaledTime;
             bool sameDir = move.x * m_LastMoveVector.x + move.y * m_LastMoveVector.y > 0f;
-            if (!Input.GetButtonDown("Horizontal") && !Input.GetButtonDown("Vertical"))
+            if (keys == Vector2.zero && m_ConsecutiveMoveCount > 0)
             {
                 float wait = sameDir && m_ConsecutiveMoveCount == 1 ? k_RepeatDelay : 1f / k_ActionsPerSecond;
                 if (now <= m_PrevActionTime + wait) return;
