@@ -1,7 +1,8 @@
 // The start: does Unity's part for the project's scripts. It builds the first scene, runs frames,
 // builds each scene that SceneManager.LoadScene names (Scenes.cs) and takes typed commands: a
 // KeyCode name (pressed for one frame), "axis NAME VALUE", "send OBJECT METHOD ARG" (the phone's
-// callback), "wait SECONDS", "screen" and "quit".
+// callback), "swipe up|down|forward|back" (the headset's touchpad), "wait SECONDS", "screen" and
+// "quit".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,6 +39,7 @@ public static class Host
         }
         foreach (var kv in s_initial)
             kv.Key.SetValue(null, kv.Value is System.Collections.IList l && !(l is Array) ? Activator.CreateInstance(l.GetType()) : kv.Value);
+        DVR.Engine.DvrManager.SDK.Reset();
         Phone.Intent.Clear();
         Phone.Calls.Clear();
         Phone.NetType = 1;
@@ -98,6 +100,10 @@ public static class Host
             case "screen": return Screen();
             case "quit": Ended = true; return "";
             case "axis": Input.SetAxis(parts[1], float.Parse(parts[2])); Engine.Frame(); return "";
+            case "swipe":
+                if (parts.Length < 2 || !DVR.Engine.DvrManager.SDK.Swipe(parts[1])) return "unknown command " + line.Trim();
+                Engine.Frame();
+                return "";
             case "send":
                 GameObject target = GameObject.Find(parts[1]);
                 if (target == null) return "no object " + parts[1];

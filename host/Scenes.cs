@@ -21,6 +21,7 @@ public static class Scenes
         { "channelScene", ChannelScene },
         { "playScene", PlayScene },
         { "RecommendScene", RecommendScene },
+        { "localScene", LocalScene },
     };
 
     public static void Build(string scene)
@@ -60,8 +61,10 @@ public static class Scenes
         Obj("CardboardMain/Head/Canvas_Loading", typeof(Canvas));
         Obj("CardboardMain/Head/Canvas_Loading/Text_tip", typeof(Text));
         Obj("CardboardMain/Head/Canvas_Loading/Image_Tip", typeof(Image));
+        Obj("CardboardMain/Head/Canvas_Loading", typeof(TipsTool)).GetComponent<TipsTool>().pTextTip = Obj("CardboardMain/Head/Canvas_Loading/Text_tip").GetComponent<Text>();
         Obj("FenmeLixInputManager", typeof(FenmeLixInputManager), typeof(JoystickInput), typeof(AndroidCallback),
             typeof(UnityEngine.EventSystems.EventSystem), typeof(UnityEngine.EventSystems.StandaloneInputModule));
+        Obj("FenmeLixInputManager", typeof(DvrInput), typeof(HeadInput)); // the headset's touchpad and head control
         Obj("Manager", typeof(RecommendPageDataManger));
         Obj("CardboardMain/Head/Canvas_Cross/CenterCross", typeof(CenterCross));
     }
@@ -179,6 +182,48 @@ public static class Scenes
     }
 
     /// <summary>
+    /// The head and joystick panels of a play page (PlayPageLogic, LocalPlayPage: the same field
+    /// names) with the player they start on, and the input controller of the joystick's panel,
+    /// which waits while the tip dialog is shown.
+    /// </summary>
+    static PlayerInputCtr Panels(MonoBehaviour page, MediaPlayerCtrl player, GameObject tips)
+    {
+        PlayerInputCtr input = Obj("PlayerInputCtr", typeof(PlayerInputCtr)).GetComponent<PlayerInputCtr>();
+        input._selectedNode = Inactive(Obj("PlayerInputCtr/_selectedNode", typeof(CrossNodeBase))).GetComponent<CrossNodeBase>(); // none selected yet
+        input.m_tipsPanel = tips;
+
+        // head control
+        PlayControlLogic head = Panel<PlayControlLogic>("Canvas_Head", player);
+        head.playPanel = Obj("Canvas_Head/Panel");
+        Set(head, "Canvas_Head/Panel", "m_pPause", "m_pPauseTimer", "m_pPlay", "m_pLightAdd", "m_pLightSub", "m_pSoundSub", "m_pSoundAdd",
+            "m_pBtn2D", "m_pBtn3D", "m_pBtnReturn", "m_pCurTime", "m_pAllTime", "m_pSliderPlay");
+        head.m_pSoundPanel = DotPanel("Canvas_Head/Panel/Image_sound", "Text_sound");
+        head.m_pLightPanel = DotPanel("Canvas_Head/Panel/Image_light", "Text_light");
+        head.m_pSliderPlay.maxValue = 100;
+
+        // joystick, normal videos: play, volume/brightness menu (nodes (0,1) and (0,2)), slider
+        INVRPlayerCtr invr = Panel<INVRPlayerCtr>("Canvas_INVR", player);
+        input.m_invrCanvas = invr.m_uiCanvas;
+        invr.m_PlayerInputCtr = input;
+        Set(invr, "Canvas_INVR/Panel", "m_PlayPanel", "m_VolLightPanel", "m_SliderPanel");
+        Set(invr, "Canvas_INVR/Panel/m_PlayPanel", "m_pPause", "m_pPlay");
+        Set(invr, "Canvas_INVR/Panel/m_SliderPanel", "m_pCurTime", "m_pAllTime", "m_pSliderPlay");
+        Set(invr, "Canvas_INVR/Panel/m_VolLightPanel", "m_volLightBg", "m_volBtn", "m_lightBtn");
+        invr.m_playGroup = invr.m_PlayPanel.AddComponent<CanvasGroup>();
+        invr.m_sliderGroup = invr.m_SliderPanel.AddComponent<CanvasGroup>();
+        invr.m_pSoundPanel = DotPanel("Canvas_INVR/Panel/m_VolLightPanel/Image_sound", "Text_sound");
+        invr.m_pLightPanel = DotPanel("Canvas_INVR/Panel/m_VolLightPanel/Image_light", "Text_light");
+        MenuNode(invr.m_volBtn, 1);
+        MenuNode(invr.m_lightBtn, 2);
+        invr.m_pSliderPlay.maxValue = 100;
+
+        var fields = new Dictionary<string, object> { { "m_inputCtr", input }, { "m_headControl", head }, { "m_headCanvas", head.m_uiCanvas },
+            { "m_headPanel", head.playPanel }, { "m_invrControl", invr }, { "m_INVRCanvas", invr.m_uiCanvas }, { "m_invrPanel", Obj("Canvas_INVR/Panel") } };
+        foreach (var kv in fields) page.GetType().GetField(kv.Key).SetValue(page, kv.Value);
+        return input;
+    }
+
+    /// <summary>
     /// The play page: the players (sphere, left/right spheres), the head, joystick and hotspot
     /// panels (one active at a time, as PlayPageLogic chooses), the network tip and its buttons,
     /// the input controller; and the Resources prefab "HotSpot" of the timed hotspots.
@@ -198,41 +243,9 @@ public static class Scenes
         CrossNodeBase tipReturn = TipButton("Canvas_Tip/Image_tip/m_pReturnBtn", "返回", -15, 0);
         CrossNodeBase tipContinue = TipButton("Canvas_Tip/Image_tip/m_pContinueBtn", "继续", 15, 1);
 
-        PlayerInputCtr input = Obj("PlayerInputCtr", typeof(PlayerInputCtr)).GetComponent<PlayerInputCtr>();
-        page.m_inputCtr = input;
-        input._selectedNode = Inactive(Obj("PlayerInputCtr/_selectedNode", typeof(CrossNodeBase))).GetComponent<CrossNodeBase>(); // none selected yet
+        PlayerInputCtr input = Panels(page, page.m_pSphere_play, page.m_uiCanvasTip.gameObject);
         input.m_tipsReturnBtn = tipReturn;
         input.m_tipsContiueBtn = tipContinue;
-        input.m_tipsPanel = page.m_uiCanvasTip.gameObject;
-
-        // head control
-        PlayControlLogic head = Panel<PlayControlLogic>("Canvas_Head", page.m_pSphere_play);
-        page.m_headCanvas = head.m_uiCanvas;
-        page.m_headControl = head;
-        page.m_headPanel = head.playPanel = Obj("Canvas_Head/Panel");
-        Set(head, "Canvas_Head/Panel", "m_pPause", "m_pPauseTimer", "m_pPlay", "m_pLightAdd", "m_pLightSub", "m_pSoundSub", "m_pSoundAdd",
-            "m_pBtn2D", "m_pBtn3D", "m_pBtnReturn", "m_pCurTime", "m_pAllTime", "m_pSliderPlay");
-        head.m_pSoundPanel = DotPanel("Canvas_Head/Panel/Image_sound", "Text_sound");
-        head.m_pLightPanel = DotPanel("Canvas_Head/Panel/Image_light", "Text_light");
-        head.m_pSliderPlay.maxValue = 100;
-
-        // joystick, normal videos: play, volume/brightness menu (nodes (0,1) and (0,2)), slider
-        INVRPlayerCtr invr = Panel<INVRPlayerCtr>("Canvas_INVR", page.m_pSphere_play);
-        page.m_INVRCanvas = input.m_invrCanvas = invr.m_uiCanvas;
-        page.m_invrControl = invr;
-        page.m_invrPanel = Obj("Canvas_INVR/Panel");
-        invr.m_PlayerInputCtr = input;
-        Set(invr, "Canvas_INVR/Panel", "m_PlayPanel", "m_VolLightPanel", "m_SliderPanel");
-        Set(invr, "Canvas_INVR/Panel/m_PlayPanel", "m_pPause", "m_pPlay");
-        Set(invr, "Canvas_INVR/Panel/m_SliderPanel", "m_pCurTime", "m_pAllTime", "m_pSliderPlay");
-        Set(invr, "Canvas_INVR/Panel/m_VolLightPanel", "m_volLightBg", "m_volBtn", "m_lightBtn");
-        invr.m_playGroup = invr.m_PlayPanel.AddComponent<CanvasGroup>();
-        invr.m_sliderGroup = invr.m_SliderPanel.AddComponent<CanvasGroup>();
-        invr.m_pSoundPanel = DotPanel("Canvas_INVR/Panel/m_VolLightPanel/Image_sound", "Text_sound");
-        invr.m_pLightPanel = DotPanel("Canvas_INVR/Panel/m_VolLightPanel/Image_light", "Text_light");
-        MenuNode(invr.m_volBtn, 1);
-        MenuNode(invr.m_lightBtn, 2);
-        invr.m_pSliderPlay.maxValue = 100;
 
         // joystick, VOD_DD and VOD_COURSE_DD
         HotSpotPlayerCtr dd = Panel<HotSpotPlayerCtr>("Canvas_HotSpot", page.m_pSphere_play);
@@ -314,6 +327,23 @@ public static class Scenes
         for (int i = 0; i < 4; i++) page.m_crossNodeList.Add(Tile("Canvas/Tile" + i, -300 + 200 * i, 0));
         foreach (CrossNode tile in page.m_crossNodeList) tile.m_itemImg = tile.GetComponent<Image>();
         Obj("SelectableManager", typeof(FenmeLixSelectableManager)).GetComponent<FenmeLixSelectableManager>().m_DefaultSelected = page.m_crossNodeList[0];
+    }
+
+    /// <summary>
+    /// Local playback: the plane, the 3D planes, the sphere and the 3D spheres (LocalPlayPage picks
+    /// one by the file's type), the head and joystick panels, each fading in when shown (no tip
+    /// dialog here), and the frame rate.
+    /// </summary>
+    static void LocalScene()
+    {
+        LocalPlayPage page = Obj("LocalPlayPage", typeof(LocalPlayPage)).GetComponent<LocalPlayPage>();
+        foreach (string player in new[] { "m_pPlane", "m_pPlane_left", "m_pPlane_right", "m_pSphere_play", "m_pSphere_play_left" })
+            typeof(LocalPlayPage).GetField(player).SetValue(page, Obj(player.Substring(3), typeof(MediaPlayerCtrl), typeof(MeshRenderer)).GetComponent<MediaPlayerCtrl>());
+        page.m_pSphere_play_right = Obj("Sphere_play_right", typeof(MeshRenderer));
+        Panels(page, page.m_pPlane, Inactive(Obj("Canvas_Tip")));
+        foreach (Canvas canvas in new[] { page.m_headCanvas, page.m_INVRCanvas })
+            canvas.gameObject.AddComponent<FadeTween>().m_CanvasGroup = canvas.gameObject.AddComponent<CanvasGroup>();
+        Obj("Canvas_FPS/Text_fps", typeof(FPS));
     }
 
     /// <summary>A tile: its image, its title and its highlight.</summary>

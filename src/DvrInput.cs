@@ -7,14 +7,14 @@ using UnityEngine;
 /// </summary>
 public class DvrInput : VirtualInput
 {
-	void Enable()
+	void OnEnable()
 	{
 		DvrManager.SDK.OnTouchMoveUp += base.MoveUp;
 		DvrManager.SDK.OnTouchMoveDown += base.MoveDown;
 		DvrManager.SDK.OnTouchMoveForward += base.MoveRight;
-		DvrManager.SDK.OnTouchMoveDown += base.MoveLeft;
+		DvrManager.SDK.OnTouchMoveBack += base.MoveLeft;
 	}
-	void Disable()
+	void OnDisable()
 	{
 	}
 	void Start()

@@ -35,7 +35,7 @@ public class ActionData
 /// </summary>
 public class ActionImplement : Singleton<ActionImplement>
 {
-    public ActionData m_actiondata;
+    public ActionData m_actiondata = new ActionData();
 
     public void sendActionDataByAction(ActionType type)
     {

@@ -45,7 +45,7 @@ public class StartTests
         Assert.Equal("localScene", local.Scene);
         Assert.Equal("/sdcard/a.mp4", GlobleData.GetInstance().m_strLocalFileName);
         Assert.Equal("4", GlobleData.GetInstance().m_strLocalFileType);
-        Assert.False(GlobleData.GetInstance().m_bIsDubi);
+        Assert.Contains("SetVideoDolbyType(False)", Phone.Calls);
         Assert.Contains("setLoadingStop()", Phone.Calls);
     }
 

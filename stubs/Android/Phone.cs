@@ -2,7 +2,7 @@
 // Activity behind com.unity3d.player.UnityPlayer.currentActivity. It answers from the host's
 // settings (intent extras, network type, server, user, tag), keeps brightness and volume, prints
 // the reports and ends the host on UnityCallQuit. The movie plug-in's Java object
-// (com.EasyMovieTexture.EasyMovieTexture) records the Dolby mode it is told.
+// (com.EasyMovieTexture.EasyMovieTexture) records the Dolby mode and the system player it is told.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -90,9 +90,10 @@ namespace Android
         }
     }
 
-    /// <summary>The movie plug-in's Java object: records the Dolby mode it is told.</summary>
+    /// <summary>The movie plug-in's Java object: records the Dolby mode and the system player it is told.</summary>
     public class EasyMovieTexture
     {
         public void SetVideoDolbyType(bool on) { Phone.Report("SetVideoDolbyType", on); }
+        public void SetSysPlayerOn(bool on) { Phone.Report("SetSysPlayerOn", on); }
     }
 }

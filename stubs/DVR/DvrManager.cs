@@ -38,5 +38,11 @@ namespace DVR.SystemCore
             if (handler != null) handler();
             return true;
         }
+
+        /// <summary>The host's hook for a fresh start of the app: no one subscribed yet.</summary>
+        public void Reset()
+        {
+            OnTouchMoveUp = OnTouchMoveDown = OnTouchMoveForward = OnTouchMoveBack = null;
+        }
     }
 }
