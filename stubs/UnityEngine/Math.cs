@@ -137,6 +137,7 @@ namespace UnityEngine
             }
         }
         static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
+        public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
     }
 
     public struct Color
