@@ -245,6 +245,113 @@ public static class Scenes
         dd.m_pLightPanel = DotPanel("Canvas_HotSpot/m_PanelObj/Image_light", "Text_light");
         dd.m_FirstSelectGameobjectList.Add(dd.m_BtnPlay);
         dd.m_pSliderPlay.maxValue = 100;
+
+        HotSpots(page, head, dd);
+    }
+
+    /// <summary>
+    /// The interactive videos' hotspots: FenmeLixHotSpotManager and its time manager (the head panel
+    /// pauses, times and plays; the hotspot panel shows under the joystick), the canvases the hotspots
+    /// are spawned on, the radar's minimap, the timeline bar on the hotspot panel and the prefabs.
+    /// The spheres have a radius of 100.
+    /// </summary>
+    static void HotSpots(PlayPageLogic page, PlayControlLogic head, HotSpotPlayerCtr dd)
+    {
+        page.m_pSphere_play.transform.localScale = page.m_pSphere_play_left.transform.localScale = Vector3.one * 200;
+        GameObject managers = Obj("HotSpotManager", typeof(FenmeLixHotSpotManager), typeof(FenmeLixHotSpotTimeManager));
+        FenmeLixHotSpotManager manager = managers.GetComponent<FenmeLixHotSpotManager>();
+        manager.m_360Sphere = page.m_pSphere_play.gameObject;
+        manager.m_pSphere_play = page.m_pSphere_play;
+        manager.m_pSphere_play_left = page.m_pSphere_play_left;
+        manager.m_pSphere_play_right = page.m_pSphere_play_right;
+        manager.playerCtr = head;
+        manager.ddPlayCtr = dd;
+        foreach (var ctr in new[] { ("playerCtr", (PlayerCtr)head), ("ddPlayerCtr", dd) })
+            typeof(FenmeLixHotSpotTimeManager).GetField(ctr.Item1, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(managers.GetComponent<FenmeLixHotSpotTimeManager>(), ctr.Item2);
+        manager.m_ParentTrans = Obj("Canvas_HotSpots", typeof(Canvas)).GetComponent<Canvas>();
+        manager.m_ParentLeftTrans = Obj("Canvas_HotSpots_left", typeof(Canvas)).GetComponent<Canvas>();
+        manager.m_ParentRightTrans = Obj("Canvas_HotSpots_right", typeof(Canvas)).GetComponent<Canvas>();
+        manager.m_MinimapObj = Obj("Minimap");
+        FenmeLixHotSpotBar bar = Obj("Canvas_HotSpot/m_PanelObj/HotSpotBar", typeof(FenmeLixHotSpotBar)).GetComponent<FenmeLixHotSpotBar>();
+        bar.m_SpotBar = Art(Obj("HotSpotPrefabs/SpotBar", typeof(Image)), "spot");
+
+        Inactive(Obj("HotSpotPrefabs"));
+        manager.m_TextObj = HotSpotPrefab("Text", typeof(FenmeLixHotSpotTextItem), "m_TextBubble", "m_TextDescription", "m_ClosedButton");
+        manager.m_ImageObj = HotSpotPrefab("Image", typeof(FenmeLixHotSpotImageItem), "m_Image", "m_ClosedButton");
+        manager.m_AudioObj = HotSpotPrefab("Audio", typeof(FenmeLixHotSpotAudioItem), "m_TextAudioLength", "m_SliderAudioProgress", "m_ClosedButton");
+        manager.m_VideoObj = HotSpotPrefab("Video", typeof(FenmeLixHotSpotVideoItem), "m_TextBubble", "m_TextDescription", "m_MicrophoneObj");
+        manager.m_ButtonObj = HotSpotPrefab("Button", typeof(FenmeLixHotSpotButtonItem), "m_TextBubble", "m_TextDescription", "m_Microphone");
+        manager.m_BubbleAObj = HotSpotPrefab("BubbleA", typeof(FenmeLixHotSpotBubbleItem));
+        manager.m_BubbleBObj = HotSpotPrefab("BubbleB", typeof(FenmeLixHotSpotBubbleItem));
+        manager.m_VoiceDlgObj = Dialog("Dialog", typeof(FenmeLixHotSpotVoiceItem));
+        manager.m_RadarObj = Obj("HotSpotPrefabs/Radar", typeof(FenmeLixHotSpotRadar));
+        Obj("HotSpotPrefabs/Radar/Mesh", typeof(MeshRenderer));
+        manager.m_3dTextObj = HotSpotPrefab("Text3d", typeof(HotSpotText3dItem), "m_TextBubble", "m_TextDescription", "m_ClosedButton");
+        manager.m_3dImageObj = HotSpotPrefab("Image3d", typeof(HotSpotImage3dItem), "m_Image", "m_ClosedButton");
+        manager.m_3dAudioObj = HotSpotPrefab("Audio3d", typeof(HotSpotAudio3dItem), "m_TextAudioLength", "m_SliderAudioProgress", "m_ClosedButton");
+        manager.m_3dVideoObj = HotSpotPrefab("Video3d", typeof(HotSpotVideo3dItem), "m_TextBubble", "m_TextDescription", "m_MicrophoneObj");
+        manager.m_3dBubbleAObj = HotSpotPrefab("BubbleA3d", typeof(HotSpotBubble3dItem));
+        manager.m_3dBubbleBObj = HotSpotPrefab("BubbleB3d", typeof(HotSpotBubble3dItem));
+        manager.m_Voice3dDlgObj = Dialog("Dialog3d", typeof(HotSpot3dVoiceDlgItem));
+    }
+
+    /// <summary>
+    /// A hotspot prefab under the inactive HotSpotPrefabs: the root and the item, a marker (selectable
+    /// with its flow on the left eye, the flow's copy on the right) with its select frame, the flow
+    /// frames (each with its animator and select frame) and the timer rings; the named parts go into
+    /// its bubble m_TargetObj (hidden until shown), a close button hidden with its select frame. A
+    /// chat bubble is the item and its text (filled).
+    /// </summary>
+    static GameObject HotSpotPrefab(string name, Type item, params string[] parts)
+    {
+        string path = "HotSpotPrefabs/" + name + "/Item";
+        bool right = typeof(HotSpot3dItemBase).IsAssignableFrom(item);
+        Type[] marker = right ? new[] { item, typeof(Image), typeof(HotSpot.HotSpot3dEffectItem) } : new[] { item, typeof(Image), typeof(Selectable), typeof(FenmeLixHotSpotFlow) };
+        Component script = Art(Obj(path, marker), name).GetComponent(item);
+        Inactive(Art(Obj(path + "/Image_select", typeof(Image)), "select"));
+        foreach (string flow in new[] { "Image_Flow_Rectangle", "Image_Flow_Circle" })
+        {
+            Inactive(Art(Obj(path + "/" + flow, typeof(Image), typeof(Animator)), "flow"));
+            Inactive(Art(Obj(path + "/" + flow + "/Image_select", typeof(Image)), "select"));
+        }
+        if (parts.Length > 0)
+        {
+            Set(script, path, "m_TimerImage", "m_TimerImageSH", "m_TargetObj");
+            foreach (string ring in new[] { "m_TimerImage", "m_TimerImageSH" }) Art(Obj(path + "/" + ring), ring).GetComponent<Image>().fillAmount = 0;
+            path = path + "/m_TargetObj";
+            Inactive(Obj(path));
+        }
+        Set(script, path, parts);
+        if (parts.Contains("m_ClosedButton"))
+        {
+            GameObject close = Inactive(Art(Obj(path + "/m_ClosedButton", typeof(Image)), "close"));
+            GameObject select = Inactive(Art(Obj(path + "/m_ClosedButton/Image_select", typeof(Image)), "select"));
+            CrossNode node = close.GetComponent<CrossNode>();
+            if (node != null)
+            {
+                node.NodeType = CrossNodeType.CtrNode_Quit;
+                node.m_itemSelect = select;
+            }
+        }
+        return Obj("HotSpotPrefabs/" + name);
+    }
+
+    /// <summary>A dialog prefab: its scroll view, whose content the chat bubbles go into, and the
+    /// dialog's play button (its script finds the rest).</summary>
+    static GameObject Dialog(string name, Type item)
+    {
+        GameObject root = Obj("HotSpotPrefabs/" + name, typeof(ScrollRect));
+        root.GetComponent<ScrollRect>().content = (RectTransform)Obj("HotSpotPrefabs/" + name + "/Content").transform;
+        Set(Obj("HotSpotPrefabs/" + name + "/Item", item).GetComponent(item), "HotSpotPrefabs/" + name + "/Item", "m_PlayBtnObj");
+        GameObject play = Art(Obj("HotSpotPrefabs/" + name + "/Item/m_PlayBtnObj", typeof(Image)), "play");
+        if (item == typeof(FenmeLixHotSpotVoiceItem)) play.AddComponent<Selectable>();
+        return root;
+    }
+
+    static GameObject Art(GameObject go, string sprite)
+    {
+        go.GetComponent<Image>().sprite = (Sprite)Make(typeof(Sprite), sprite, null);
+        return go;
     }
 
     /// <summary>An inactive canvas holding a control panel; its own canvas is the panel's m_uiCanvas,
@@ -257,12 +364,12 @@ public static class Scenes
         return panel;
     }
 
-    /// <summary>Sets the named fields of a script to children of a path, named after the fields.</summary>
+    /// <summary>Sets the named fields of a script (saved private ones too) to children of a path, named after the fields.</summary>
     static void Set(Component script, string path, params string[] fields)
     {
         foreach (string name in fields)
         {
-            FieldInfo f = script.GetType().GetField(name);
+            FieldInfo f = script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             GameObject go = Obj(path + "/" + name, f.FieldType == typeof(GameObject) ? new Type[0] : new[] { f.FieldType });
             f.SetValue(script, f.FieldType == typeof(GameObject) ? (object)go : go.GetComponent(f.FieldType));
         }

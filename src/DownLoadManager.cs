@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 下载管理：服务器数据、图片和资源包都通过 WWW 下载
+/// 下载管理：服务器数据、图片、音频和资源包都通过 WWW 下载
 /// </summary>
 public class DownLoadManager : MonoBehaviour
 {
@@ -48,6 +48,18 @@ public class DownLoadManager : MonoBehaviour
         Download_Texture2D("file://" + path, image);
     }
 
+    //热点的图片（FenmeLixDownload.DownloadManager.HTTP）：回调图片和它的地址；出错、进度和优先级热点都不用
+    public void GetTexture(string url, Action<Texture2D, string> over_CallBack, Action<string, string> error_CallBack, Action<float, string> progress_CallBack, int priority)
+    {
+        StartCoroutine(Load(url, www => over_CallBack(www.texture, url), www => FenmeLixUtility.LogInfomation("image error: " + url)));
+    }
+
+    //热点的音频：回调音频和它的地址
+    public void GetAudioClip(string url, AudioType audioType, Action<AudioClip, string> over_CallBack)
+    {
+        StartCoroutine(Load(url, www => over_CallBack(www.GetAudioClip(false, false, audioType), url), www => FenmeLixUtility.LogInfomation("audio error: " + url)));
+    }
+
     void SetSprite(Image image, Texture2D tex)
     {
         // 下载期间离开了场景
@@ -64,5 +76,19 @@ public class DownLoadManager : MonoBehaviour
             over_CallBack(www);
         else
             error_CallBack(www);
+    }
+}
+
+namespace FenmeLixDownload
+{
+    /// <summary>
+    /// 热点下载图片和音频的入口：HTTP 就是 DownLoadManager
+    /// </summary>
+    public static class DownloadManager
+    {
+        public static DownLoadManager HTTP
+        {
+            get { return DownLoadManager.GetInstance(); }
+        }
     }
 }

@@ -5,7 +5,6 @@ using FenmeLixDownload;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using FenmeLixOpenAPI.Socket;
 
 /// <summary>
 /// Audio hotspot: downloads a narration clip, plays it on press, and shows its progress, elapsed

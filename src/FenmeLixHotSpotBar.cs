@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using HotSpot;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using HotSpot;
-using FenmeLixOpenAPI.Socket;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using HotSpot;
-using FenmeLixOpenAPI.Socket;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using DVRVideoPlayer;
 
 public class FenmeLixHotSpotManager : MonoBehaviour
 {
@@ -187,7 +186,6 @@ public class FenmeLixHotSpotManager : MonoBehaviour
                         PlayBackVideo();
                         break;
                     case FenmeLixVideoActionType.skip:
-                        ShowOrHideHotSpot(nSecond, listActionData[i]);
                         switch (playPageInfo.m_VideoType)
                         {
                             case FenmeLixVideoType.VOD_QJ_3D:
@@ -237,9 +235,7 @@ public class FenmeLixHotSpotManager : MonoBehaviour
                     {
                         Debug.Log("HotSpot or radar object is null.");
                     }
-                    // Returning here stops processing the remaining hotspots of this action for
-                    // this second, not just this one.
-                    return;
+                    continue;
                 }
 
                 // Seconds left before the hotspot ends. For example, an action at 10 s with a
@@ -784,6 +780,7 @@ public class FenmeLixHotSpotManager : MonoBehaviour
             case FenmeLixVideoType.VOD_LIVE:
             case FenmeLixVideoType.VOD_DD:
             case FenmeLixVideoType.VOD_COURSE_DD:
+            case FenmeLixVideoType.VOD_DOLBY:
                 m_pSphere_play.UnLoad();
                 break;
             case FenmeLixVideoType.VOD_QJ_3D:
@@ -930,15 +927,15 @@ public class FenmeLixHotSpotManager : MonoBehaviour
         {
             if (hotSpotList[i].m_IsShowInScene)
             {
-                // All three objects must exist. As in the mono routine, a missing one ends
-                // processing for the rest of this action.
+                // All three objects must exist. As in the mono routine, a missing one skips this
+                // hotspot.
                 if (hotSpotList[i].m_Object == null || hotSpotList[i].m_LayerRightObject == null || hotSpotList[i].m_RadarObject == null)
                 {
                     if (isShowDebug)
                     {
                         Debug.Log("HotSpot or radar object is null.");
                     }
-                    return;
+                    continue;
                 }
 
                 float countDown = actionInfo.m_ActionTime + hotSpotList[i].m_DurationTime - nSecond;

@@ -1,4 +1,3 @@
-using DVR;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -70,7 +69,7 @@ public class FenmeLixHotSpotTextItem : FenmeLixHotSpotItemBase, ISelectHandler, 
             m_RightHotSpot.OnCloseButtonClicked();
         }
 
-        if (PlayerData.CurInputType == DVR.InputType.Joystick)
+        if (PlayerData.CurInputType == InputType.Joystick)
         {
             EventSystem.current.SetSelectedGameObject(gameObject);
         }
@@ -180,7 +179,7 @@ public class FenmeLixHotSpotTextItem : FenmeLixHotSpotItemBase, ISelectHandler, 
 
             // With a joystick there is no pointer, so focus moves to the close button to let the
             // user dismiss the bubble.
-            if (PlayerData.CurInputType == DVR.InputType.Joystick)
+            if (PlayerData.CurInputType == InputType.Joystick)
             {
                 EventSystem.current.SetSelectedGameObject(m_ClosedButton.gameObject);
             }
@@ -331,7 +330,7 @@ public class FenmeLixHotSpotTextItem : FenmeLixHotSpotItemBase, ISelectHandler, 
 
     public void OnSelect(BaseEventData eventData)
     {
-        if (PlayerData.CurInputType == DVR.InputType.Joystick)
+        if (PlayerData.CurInputType == InputType.Joystick)
             OnPointerEnter(gameObject);
     }
 
@@ -350,7 +349,7 @@ public class FenmeLixHotSpotTextItem : FenmeLixHotSpotItemBase, ISelectHandler, 
         }
         else
         {
-            if (PlayerData.CurInputType == DVR.InputType.Joystick)
+            if (PlayerData.CurInputType == InputType.Joystick)
                 OnPointerExit(gameObject);
         }
     }

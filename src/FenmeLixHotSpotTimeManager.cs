@@ -65,7 +65,7 @@ public class FenmeLixHotSpotTimeManager : MonoBehaviour {
         m_TimeTotal = nSecond;
         m_fTimer = 0f;
 
-        if (PlayerData.CurInputType == DVR.InputType.Joystick)
+        if (PlayerData.CurInputType == InputType.Joystick)
         {
             ddPlayerCtr.ShowPlayPanel();
         }

@@ -1,4 +1,3 @@
-using DVR;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -93,7 +92,7 @@ public class FenmeLixHotSpotVideoItem : FenmeLixHotSpotItemBase, ISelectHandler,
     {
         // Voice-enabled hotspots cannot be triggered with a joystick press; with a gaze pointer
         // they still can.
-        if (PlayerData.CurInputType == DVR.InputType.Joystick && m_HotSpotInfo.m_IsSpeechRecognition)
+        if (PlayerData.CurInputType == InputType.Joystick && m_HotSpotInfo.m_IsSpeechRecognition)
         {
             return;
         }
@@ -197,13 +196,13 @@ public class FenmeLixHotSpotVideoItem : FenmeLixHotSpotItemBase, ISelectHandler,
 
     public void OnSelect(BaseEventData eventData)
     {
-        if (PlayerData.CurInputType == DVR.InputType.Joystick)
+        if (PlayerData.CurInputType == InputType.Joystick)
             OnPointerEnter(gameObject);
     }
 
     public void OnDeselect(BaseEventData eventData)
     {
-        if (PlayerData.CurInputType == DVR.InputType.Joystick)
+        if (PlayerData.CurInputType == InputType.Joystick)
         {
             OnPointerExit(gameObject);
         }

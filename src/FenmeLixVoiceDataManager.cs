@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 using UnityEngine.Events;
 

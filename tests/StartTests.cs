@@ -97,7 +97,7 @@ public class StartTests
             first.m_ListVideoAction.ConvertAll(a => a.m_ActionType).ToArray());
         Assert.Equal(FenmeLixHotSpotType.audio, first.m_ListVideoAction[0].m_ListHotSpot[2].m_HotSpotType);
         FenmeLixVideoActionData skip = first.m_ListVideoAction[2];
-        Assert.Equal(14, skip.m_SkipTargetId);
+        Assert.Equal(3101, skip.m_SkipTargetId);
         FenmeLixVideoHotSpotData branch = skip.GetHotSpotInfoById(14);
         Assert.Equal(3101, branch.m_ListBranchVideo[0].m_videoId);
         Assert.True(page.m_ListVideo[1].IsContainsEndAction());

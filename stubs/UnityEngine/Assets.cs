@@ -1,6 +1,6 @@
 // Stand-in for Unity's WWW (real HTTP and file:// URLs; a request is delivered on the frame after
 // its answer arrives) and the asset types, kept as plain holders: a texture keeps its bytes and the size read
-// from its PNG header; nothing is decoded or drawn.
+// from its PNG header, an audio clip its length from its WAV header; nothing is decoded, drawn or heard.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -59,7 +59,12 @@ namespace UnityEngine
             isDone = true;
         }
 
-        public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) { return new AudioClip { m_bytes = bytes, name = url }; }
+        /// <summary>A WAV file's clip gets its length from its header: the data bytes over the byte rate.</summary>
+        public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)
+        {
+            bool wav = bytes.Length >= 44 && bytes[0] == 'R' && bytes[8] == 'W';
+            return new AudioClip { m_bytes = bytes, name = url, length = wav ? BitConverter.ToInt32(bytes, 40) / (float)BitConverter.ToInt32(bytes, 28) : 0f };
+        }
         public void Dispose() { }
     }
 
