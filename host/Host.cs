@@ -119,12 +119,12 @@ public static class Host
 
     static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
-    /// <summary>The renderer's stand-in: each active Text and Image with its path, and the selection.</summary>
+    /// <summary>The renderer's stand-in: each active Text (with its colour where not white) and Image with its path, and the selection.</summary>
     public static string Screen()
     {
         var sb = new StringBuilder("[screen " + Engine.ActiveScene + "]\n");
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
-            if (!string.IsNullOrEmpty(t.text)) sb.AppendLine(Path(t.transform) + ": " + t.text);
+            if (!string.IsNullOrEmpty(t.text)) sb.AppendLine(Path(t.transform) + ": " + t.text + (t.color != Color.white ? " [color #" + ColorUtility.ToHtmlStringRGBA(t.color) + "]" : ""));
         foreach (Image i in UnityEngine.Object.FindObjectsOfType<Image>())
             if (i.sprite != null) sb.AppendLine(Path(i.transform) + ": [image " + i.sprite.name + (i.fillAmount < 1f ? " fill " + i.fillAmount.ToString("0.00") : "") + "]");
         GameObject sel = EventSystem.current == null ? null : EventSystem.current.currentSelectedGameObject;

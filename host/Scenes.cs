@@ -67,7 +67,10 @@ public static class Scenes
         Obj("FenmeLixInputManager", typeof(DvrInput), typeof(HeadInput)); // the headset's touchpad and head control
         Obj("Manager", typeof(RecommendPageDataManger));
         Obj("CardboardMain/Head/Canvas_Cross/CenterCross", typeof(CenterCross));
+        // the earphone's state (the phone's callbacks) outlives the play pages that listen to it
+        Obj("FenmeLixInputManager", typeof(VoiceInputController)).GetComponent<VoiceInputController>().m_ScoreTip = Inactive(Obj("CardboardMain/Head/ScoreTip"));
     }
+
 
     /// <summary>The home page: the video tiles, the channel models, quit, the decoration.</summary>
     static void StartNew()
@@ -226,7 +229,8 @@ public static class Scenes
     /// <summary>
     /// The play page: the players (sphere, left/right spheres), the head, joystick and hotspot
     /// panels (one active at a time, as PlayPageLogic chooses), the network tip and its buttons,
-    /// the input controller; and the Resources prefab "HotSpot" of the timed hotspots.
+    /// the input controller, the hotspots and the voice; and the Resources prefab "HotSpot" of the
+    /// timed hotspots.
     /// </summary>
     static void PlayScene()
     {
@@ -260,6 +264,40 @@ public static class Scenes
         dd.m_pSliderPlay.maxValue = 100;
 
         HotSpots(page, page.m_headControl, dd);
+        Voice();
+    }
+
+    /// <summary>
+    /// Voice: the earphone's recording and the results of choice and score on "VoiceRecognition",
+    /// the object the speech engine's callbacks reach; their tips: the earphone hint, the recording
+    /// tip (the results' recording dialog), the choice's tip, the score (green, yellow, orange, red
+    /// bands) and its error, the voice button.
+    /// </summary>
+    static void Voice()
+    {
+        GameObject voice = Obj("VoiceRecognition", typeof(VoiceEarphoneChoice), typeof(VoiceChoiceResult), typeof(VoiceEarphoneScore));
+        string canvas = "Canvas_Voice/";
+        VoiceEarphoneChoice earphone = voice.GetComponent<VoiceEarphoneChoice>();
+        earphone.m_EarphoneRenderObject = Inactive(Obj(canvas + "Earphone", typeof(Image), typeof(Animator)));
+        earphone.m_EarphoneAni = earphone.m_EarphoneRenderObject.GetComponent<Animator>();
+        earphone.m_Text = Obj(canvas + "Earphone/Text", typeof(Text)).GetComponent<Text>();
+        earphone.m_TipText = Inactive(Obj(canvas + "Recording", typeof(Text))).GetComponent<Text>();
+        GameObject button = Obj(canvas + "VoiceButton", typeof(Animator), typeof(VoiceAnimationCtrl));
+        VoiceChoiceResult choice = voice.GetComponent<VoiceChoiceResult>();
+        choice.m_RecordingDlg = earphone.m_TipText.gameObject;
+        choice.m_TipText = Inactive(Obj(canvas + "ChoiceTip", typeof(Text))).GetComponent<Text>();
+        choice.m_BtnVoiceChoiceObj = button;
+        VoiceEarphoneScore score = voice.GetComponent<VoiceEarphoneScore>();
+        score.m_RecordingDlg = earphone.m_TipText.gameObject;
+        score.m_EarphoneObj = earphone.m_EarphoneRenderObject;
+        score.m_VoiceBtnObj = button;
+        score.m_CanvasGroup = Inactive(Obj(canvas + "Score", typeof(CanvasGroup))).GetComponent<CanvasGroup>();
+        score.m_ScoreText = Obj(canvas + "Score/Text", typeof(Text)).GetComponent<Text>();
+        score.m_ErrorText = Inactive(Obj(canvas + "ScoreError", typeof(Text))).GetComponent<Text>();
+        score.m_ColorGreen = new Color(0x8c / 255f, 0xe0 / 255f, 0);
+        score.m_ColorYellow = new Color(1, 0xfc / 255f, 0);
+        score.m_ColorOrange = new Color(1, 0x97 / 255f, 0);
+        score.m_ColorRed = new Color(1, 0, 0);
     }
 
     /// <summary>

@@ -26,4 +26,22 @@ public class AndroidCallback : MonoBehaviour
         else if (nValue < 0)
             Singleton<Client>.Instance.DoLightSubEvent();
     }
+
+    //耳机插拔："1" 插上，"0" 拔出
+    public void EarphoneConnectCallback(string strValue)
+    {
+        Singleton<Client>.Instance.DoEarphoneConnected(strValue == "1");
+    }
+
+    //耳机按键双击：开始录音，录音中再双击结束
+    public void EarphoneDoubleClickCallback(string strValue)
+    {
+        Singleton<Client>.Instance.DoEarphoneStartRecord();
+    }
+
+    //耳机按键单击：回放录音
+    public void EarphoneClickCallback(string strValue)
+    {
+        Singleton<Client>.Instance.DoEarphonePlayRecord();
+    }
 }

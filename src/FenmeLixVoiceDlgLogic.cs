@@ -79,7 +79,7 @@ public class FenmeLixVoiceDlgLogic : MonoBehaviour {
 
 	public IEnumerator StartVoice()    
 	{        
-		string dialogInfo = FenmeLixHotSpotManager.Instance.GetLastVoiceScoreString();
+		string dialogInfo = FenmeLixVoiceDataManager.GetLastVoiceScoreString();
 
 		string[] strArray = new string[] {dialogInfo};
 		int timeTotal = 0;

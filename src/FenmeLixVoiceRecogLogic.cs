@@ -71,7 +71,7 @@ public class FenmeLixVoiceRecogLogic : MonoBehaviour {
 
 	public IEnumerator StartVoice()    
 	{
-        string[] strArray = FenmeLixHotSpotManager.Instance.GetVoiceRecogStrings();
+        string[] strArray = FenmeLixVoiceDataManager.GetVoiceRecogStrings();
         
         int timeTotal = 0;
         
@@ -147,7 +147,7 @@ public class FenmeLixVoiceRecogLogic : MonoBehaviour {
         {
             // Choices are numbered from 1 and items from 0, so "2" selects item 1. Parsing as a
             // float first also accepts "2.0". If there is no matching item, nothing is triggered.
-            FenmeLixHotSpotItemBase item = FenmeLixHotSpotManager.Instance.GetVoiceRecogItem(System.Convert.ToInt32(float.Parse(result)) - 1);
+            FenmeLixHotSpotItemBase item = FenmeLixVoiceDataManager.GetVoiceRecogItem(System.Convert.ToInt32(float.Parse(result)) - 1);
             if (item != null)
             {
                 item.OnPointerDown(item.gameObject);

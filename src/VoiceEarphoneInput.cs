@@ -93,20 +93,25 @@ public class VoiceEarphoneInput : VoiceRecognitionBase, IVoiceRecognition
 
     public virtual void OnPlayback()
     {
+        // A single click plays the last recording back through the speech engine, once there is one.
+        if (VoiceRecordManager.m_AClip == null)
+            return;
 
+        FenmeLixVoiceRecognition.PlayBack(VoiceRecordManager.m_AudioPath);
     }
 
     public virtual void VoiceRecognition()
     {
-        // With choices present, the longest choice string is sent for recognition with no scoring;
-        // otherwise the last score text is sent for scoring.
+        // With choices present, every choice string is sent for recognition with no scoring, in
+        // the list's order (the engine answers with the number of the one it heard); otherwise the
+        // last score text is sent for scoring.
         if (FenmeLixVoiceDataManager.GetVoiceRecogLength() > 0)
         {
-            string result = FenmeLixVoiceDataManager.GetMaxVoiceRecogString();
-            // Newlines are swapped for spaces so the text goes as one line.
-            result = result.Replace('\n', ' ');
-            string[] str = { result };
-            FenmeLixUtility.LogInfomation("Start Recognition. The array is " + result);
+            string[] str = FenmeLixVoiceDataManager.GetVoiceRecogStrings();
+            // Newlines are swapped for spaces so each text goes as one line.
+            for (int i = 0; i < str.Length; i++)
+                str[i] = str[i].Replace('\n', ' ');
+            FenmeLixUtility.LogInfomation("Start Recognition. The array is " + string.Join(",", str));
             StartVoice(str, false);
         }
         else

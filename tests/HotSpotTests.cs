@@ -17,7 +17,7 @@ public class HotSpotTests
     }
 
     /// <summary>Runs frames until the condition holds (at most a minute of game time).</summary>
-    static App Until(App app, Func<bool> condition)
+    internal static App Until(App app, Func<bool> condition)
     {
         for (int i = 0; i < 1200 && !condition(); i++) app.Wait(0.05f);
         Assert.True(condition());
@@ -26,7 +26,7 @@ public class HotSpotTests
 
     static App At(App app, float seconds) { return Until(app, () => Player.GetSeekPosition() >= seconds * 1000); }
 
-    static bool Paused { get { return FenmeLixHotSpotManager.Instance.GetMediaplayerState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED; } }
+    internal static bool Paused { get { return FenmeLixHotSpotManager.Instance.GetMediaplayerState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED; } }
 
     static float Fill(string hotSpot, string image)
     {
@@ -34,7 +34,7 @@ public class HotSpotTests
     }
 
     /// <summary>Through the skip (played on from the panel) and next, to the second segment.</summary>
-    static App SecondSegment()
+    internal static App SecondSegment()
     {
         var app = Until(Play(), () => Paused && Player.GetSeekPosition() >= 15000);
         EventTriggerListener.Get(Panel.m_BtnPlay).OnPointerClick(null);
@@ -145,13 +145,13 @@ public class HotSpotTests
     {
         var app = At(SecondSegment(), 2.5f);
         Assert.Contains("Canvas_HotSpots/Dialog(Clone)/Content/BubbleA(Clone)/Item/m_TextDescription: 你好，欢迎来到森林深处", app.Screen);
-        Assert.Contains("Canvas_HotSpots/Dialog(Clone)/Content/BubbleB(Clone)/Item/m_TextDescription: 谢谢，这里真安静", app.Screen);
         Assert.Contains("Canvas_HotSpots/Text(Clone)/Item/m_TargetObj/m_TextDescription: 林下的蘑菇", app.Screen);
         At(app, 7.5f);
         Assert.DoesNotContain("林下的蘑菇", app.Screen);
 
         Until(app, () => Paused).Wait(5f);
         Assert.True(Paused);
+        Assert.Contains("Canvas_HotSpots/Dialog(Clone)/Content/BubbleB(Clone)/Item/m_TextDescription: Thank you, it is so quiet here", app.Screen);
         Assert.Contains("Canvas_HotSpots/Button(Clone)/Item/m_TargetObj/m_TextDescription: 继续", app.Screen);
         EventTriggerListener.Get(GameObject.Find("Canvas_HotSpots/Button(Clone)/Item")).OnPointerClick(null);
         Assert.False(Paused);

@@ -3,6 +3,8 @@
 // settings (intent extras, network type, server, user, tag), keeps brightness and volume, prints
 // the reports and ends the host on UnityCallQuit. The movie plug-in's Java object
 // (com.EasyMovieTexture.EasyMovieTexture) records the Dolby mode and the system player it is told.
+// The speech engine (com.chivox.android.VoiceRecognition) keeps the phrases it is given and prints
+// its calls; its results are the phone's callbacks, which the host's `send` types.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,6 +28,7 @@ namespace Android
         {
             AndroidJavaObject.Register("com.unity3d.player.UnityPlayer", () => new UnityPlayer());
             AndroidJavaObject.Register("com.EasyMovieTexture.EasyMovieTexture", () => new EasyMovieTexture());
+            AndroidJavaObject.Register("com.chivox.android.VoiceRecognition", () => new VoiceRecognition());
         }
 
         internal static int Report(string name, params object[] args)
@@ -95,5 +98,21 @@ namespace Android
     {
         public void SetVideoDolbyType(bool on) { Phone.Report("SetVideoDolbyType", on); }
         public void SetSysPlayerOn(bool on) { Phone.Report("SetSysPlayerOn", on); }
+    }
+
+    /// <summary>
+    /// The speech engine: keeps the phrases (the choices, or the line to score) and prints what it
+    /// is told, starting with them; the recognition result is a callback typed into the host.
+    /// </summary>
+    public class VoiceRecognition
+    {
+        string[] m_Phrases = new string[0];
+
+        public void init(PhoneActivity activity) { Phone.Report("VoiceRecognition.init"); }
+        public void setData(string[] phrases, int count, bool isScore, object extra) { m_Phrases = phrases; Phone.Report("VoiceRecognition.setData", count, isScore); }
+        public void start() { Phone.Report("VoiceRecognition.start", string.Join(" | ", m_Phrases)); }
+        public void stop() { Phone.Report("VoiceRecognition.stop"); }
+        public void playback(string path) { Phone.Report("VoiceRecognition.playback", path); }
+        public void destory() { Phone.Report("VoiceRecognition.destory"); }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Unity's value types (Vector2, Vector3, Quaternion, Color, Rect) and Mathf, with the
-// members the scripts use and the arithmetic they rely on.
+// Stand-in for Unity's value types (Vector2, Vector3, Quaternion, Color, Rect), Mathf and
+// ColorUtility, with the members the scripts use and the arithmetic they rely on.
 using System;
 
 namespace UnityEngine
@@ -151,6 +151,16 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Color c && c == this; }
         public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() << 2 ^ b.GetHashCode() >> 2 ^ a.GetHashCode() >> 1; }
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+    }
+
+    public static class ColorUtility
+    {
+        /// <summary>"RRGGBBAA": each channel clamped to 0..1 and rounded to a byte.</summary>
+        public static string ToHtmlStringRGBA(Color c)
+        {
+            Func<float, int> b = v => (int)Math.Round(Math.Clamp(v, 0f, 1f) * 255f);
+            return string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", b(c.r), b(c.g), b(c.b), b(c.a));
+        }
     }
 
     public struct Rect
