@@ -60,7 +60,6 @@ namespace UnityEngine
         internal static void Reset() { s_queued.Clear(); s_down.Clear(); s_axes.Clear(); }
 
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
         public static bool GetButtonDown(string name)
         {
             if (name != "Submit") throw new ArgumentException("Input Button " + name + " is not setup.");
