@@ -1,8 +1,8 @@
 // The start: does Unity's part for the project's scripts. It builds the first scene, runs frames,
 // builds each scene that SceneManager.LoadScene names (Scenes.cs) and takes typed commands: a
 // KeyCode name (pressed for one frame), "axis NAME VALUE", "send OBJECT METHOD ARG" (the phone's
-// callback), "swipe up|down|forward|back" (the headset's touchpad), "wait SECONDS", "screen" and
-// "quit".
+// callback), "swipe up|down|forward|back" (the headset's touchpad), "gaze PATH" and "trigger" (the
+// head's gaze pointer), "buffer SECONDS" (the video stalls), "wait SECONDS", "screen" and "quit".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -79,7 +79,6 @@ public static class Host
     {
         Phone.Install();
         Phone.Quit = () => Ended = true;
-        Application.QuitHandler = () => Ended = true;
         Engine.SceneBuilder = Scenes.Build;
         Engine.LoadNow("rootScene");
     }
@@ -104,6 +103,14 @@ public static class Host
                 if (parts.Length < 2 || !DVR.Engine.DvrManager.SDK.Swipe(parts[1])) return "unknown command " + line.Trim();
                 Engine.Frame();
                 return "";
+            case "gaze":
+                GameObject gazed = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+                if (gazed == null) return "no object " + (parts.Length > 1 ? parts[1] : "");
+                CardboardHead.Gaze(gazed, CenterCross.Instance == null ? null : CenterCross.Instance.transform);
+                Engine.Frame();
+                return "";
+            case "trigger": CardboardHead.Trigger(); Engine.Frame(); return "";
+            case "buffer": MediaPlayerCtrl.Buffer(float.Parse(parts[1])); Engine.Frame(); return "";
             case "send":
                 GameObject target = GameObject.Find(parts[1]);
                 if (target == null) return "no object " + parts[1];

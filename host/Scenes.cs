@@ -55,9 +55,9 @@ public static class Scenes
     {
         Obj("RootStart", typeof(RootStart)).GetComponent<RootStart>().m_NetTipObj = Inactive(Obj("RootStart/NetTip", typeof(Text)));
         Obj("RootStart/NetTip").GetComponent<Text>().text = "网络连接失败";
-        Obj("Manager", typeof(JsonDataManager), typeof(DownLoadManager), typeof(SceneLoading), typeof(LocalVideoDataManger));
-        Inactive(Obj("Manager/m_pLoadingAnimation", typeof(Image)));
-        Obj("CardboardMain", typeof(PlayerHead)).GetComponent<PlayerHead>().HeadObj = Obj("CardboardMain/Head");
+        Obj("Manager", typeof(JsonDataManager), typeof(DownLoadManager), typeof(SceneLoading), typeof(LocalVideoDataManger))
+            .GetComponent<SceneLoading>().m_pLoadingAnimation = Inactive(Obj("Manager/m_pLoadingAnimation", typeof(Image)));
+        Obj("CardboardMain", typeof(PlayerHead)).GetComponent<PlayerHead>().HeadObj = Obj("CardboardMain/Head", typeof(CardboardHead));
         Obj("CardboardMain/Head/Canvas_Loading", typeof(Canvas));
         Obj("CardboardMain/Head/Canvas_Loading/Text_tip", typeof(Text));
         Obj("CardboardMain/Head/Canvas_Loading/Image_Tip", typeof(Image));

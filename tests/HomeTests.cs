@@ -9,8 +9,6 @@ public class HomeTests
 {
     static MainPageLogic Page { get { return Object.FindObjectOfType<MainPageLogic>(); } }
 
-    static void Click(GameObject go) { EventTriggerListener.Get(go).OnPointerClick(null); }
-
     [Fact]
     public void TheHomePageShowsTheServersTilesAndTheCourseModelOnlyWithCourses()
     {
@@ -52,14 +50,12 @@ public class HomeTests
     public void ALiveTilePlaysOnlyInsideItsWindow()
     {
         var app = new App().Wait(1.5f);
-        Click(Page.m_crossNodeList[4].gameObject);
-        app.Wait(0.5f);
+        app.Type("gaze Canvas/Tile4", "trigger").Wait(0.5f);
         Assert.Single(App.Requests("/time"));
         Assert.Equal("startnew", app.Scene);
         Assert.Contains("Text_tip: 直播已经结束", app.Screen);
 
-        Click(Page.m_crossNodeList[3].gameObject);
-        app.Wait(0.5f);
+        app.Type("gaze Canvas/Tile3", "trigger").Wait(0.5f);
         Assert.Equal("playScene", app.Scene);
         Assert.Equal("1003", GlobleData.GetInstance().m_pDetailItemData.contentId);
     }

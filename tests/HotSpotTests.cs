@@ -153,7 +153,7 @@ public class HotSpotTests
         Assert.True(Paused);
         Assert.Contains("Canvas_HotSpots/Dialog(Clone)/Content/BubbleB(Clone)/Item/m_TextDescription: Thank you, it is so quiet here", app.Screen);
         Assert.Contains("Canvas_HotSpots/Button(Clone)/Item/m_TargetObj/m_TextDescription: 继续", app.Screen);
-        EventTriggerListener.Get(GameObject.Find("Canvas_HotSpots/Button(Clone)/Item")).OnPointerClick(null);
+        app.Type("gaze Canvas_HotSpots/Button(Clone)/Item", "trigger");
         Assert.False(Paused);
         Assert.Empty(Engine.Exceptions);
     }
@@ -163,8 +163,7 @@ public class HotSpotTests
     {
         var app = new App("--platform", "Android", "--intent", "play_type=2", "--intent", "play_id=1005", "--intent", "play_type_item=VOD_DOLBY").Wait(2f);
         Assert.Contains("[MediaPlayerCtrl] Sphere_play: PLAYING", App.Log);
-        MediaPlayerCtrl.Buffer(40f);
-        app.Wait(31f).Type("Return").Wait(0.5f);
+        app.Type("buffer 40").Wait(31f).Type("Return").Wait(0.5f);
         Assert.NotEqual("playScene", app.Scene);
         Assert.Contains("[MediaPlayerCtrl] Sphere_play: NOT_READY", App.Log);
     }

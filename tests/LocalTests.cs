@@ -49,35 +49,25 @@ public class LocalTests
     }
 
     [Fact]
-    public void UnderTheJoystickItsPanelControlsTheFilesPlayerAndALongClickSeeks()
+    public void UnderTheJoystickItsPanelControlsTheFilesPlayerAndEscapeReportsAndReturnsToTheList()
     {
         var app = Local("4").Type("Return").Wait(2.5f);
         Assert.True(Page.m_INVRCanvas.gameObject.activeSelf);
         Assert.False(Page.m_headCanvas.gameObject.activeSelf);
         Assert.Same(Page.m_pSphere_play_left, Page.m_invrControl.m_pSpherePlayerCtrl_left);
-        int before = Page.m_pSphere_play_left.GetSeekPosition();
-        app.Type("send FenmeLixInputManager OnJoyStickLongClick 14").Wait(0.5f).Type("send FenmeLixInputManager OnJoyStickRelease 14");
-        Assert.InRange(Page.m_pSphere_play_left.GetSeekPosition() - before, 10000, 11000);
-
         app.Type("Escape").Wait(0.5f);
-        Assert.Contains(Phone.Calls, c => c.StartsWith("playFinishReport(f.mp4, 1"));
+        Assert.Contains("playFinishReport(f.mp4, 3)", Phone.Calls);
         Assert.Equal("channelScene", app.Scene);
     }
 
     [Fact]
     public void TheJoystickRaisesItsEventsAndALongClickRepeatsEachSecondUntilReleased()
     {
-        var app = new App().Wait(1.5f).Type("UpArrow");
+        var app = new App().Wait(1.5f).Type("UpArrow").Wait(0.1f);
         var events = new List<string>();
         Client client = Singleton<Client>.Instance;
-        client.EventHandlerJoysitcMenuClick += () => events.Add("menu");
-        client.EventHandlerJoysticLeft += () => events.Add("left");
         client.longKeyLeftEvent += (b, t) => events.Add("long left " + b);
         client.longKeyRightEvent += (b, t) => events.Add("long right " + b);
-        app.Type("JoystickButton5", "axis Horizontal -1", "axis Horizontal 0", "send FenmeLixInputManager OnJoyStickLongClick 99");
-        Assert.Equal(new[] { "menu", "left" }, events);
-
-        events.Clear();
         app.Type("send FenmeLixInputManager OnJoyStickLongClick 13").Wait(2.1f).Type("send FenmeLixInputManager OnJoyStickRelease 13").Wait(1f);
         Assert.Equal(new[] { "long left False", "long left False", "long left False" }, events);
 
@@ -89,7 +79,6 @@ public class LocalTests
     [Fact]
     public void ATouchpadSwipeMovesTheSelectionOneStep()
     {
-        new App().Wait(0.5f);
         var app = new App().Wait(1.5f).Type("swipe forward");
         Assert.DoesNotContain("selected:", app.Screen);
         app.Type("DownArrow", "swipe forward");

@@ -19,8 +19,6 @@ public class PlayTests
         return app.Type("Return").Wait(1f);
     }
 
-    static void Click(GameObject go) { EventTriggerListener.Get(go).OnPointerClick(null); }
-
     [Fact]
     public void EachTypePlaysOnItsPlayerAndTheTimeTextsMove()
     {
@@ -81,21 +79,20 @@ public class PlayTests
     [Fact]
     public void TheHeadPanelPausesAndSetsVolumeAndBrightnessThroughThePhone()
     {
-        var app = new App("--platform", "Android", "--intent", "play_type=1").Wait(1.5f);
-        Click(Object.FindObjectOfType<MainPageLogic>().m_crossNodeList[0].gameObject);
-        app.Wait(2f);
+        var app = new App("--platform", "Android", "--intent", "play_type=1").Wait(1.5f).Type("gaze Canvas/Tile1", "gaze Canvas/Tile0");
+        Assert.Equal(new[] { true, false }, new[] { "Canvas/Tile0/Select", "Canvas/Tile1/Select" }.Select(p => GameObject.Find(p) != null));
+        app.Type("trigger").Wait(2f);
         PlayControlLogic head = Page.m_headControl;
         Assert.True(head.gameObject.activeInHierarchy);
         Assert.Contains("Canvas_Head/Panel/m_pCurTime: 00:00:01", app.Screen);
-        Click(head.m_pPlay.gameObject);
+        app.Type("gaze Canvas_Head/Panel/m_pPlay", "trigger");
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, Sphere.GetCurrentState());
-        Assert.True(head.m_pPause.gameObject.activeSelf);
-        Click(head.m_pSoundAdd.gameObject);
-        Click(head.m_pLightSub.gameObject);
+        app.Type("gaze Canvas_Head/Panel/m_pPause", "trigger");
+        Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Sphere.GetCurrentState());
+        app.Type("gaze Canvas_Head/Panel/m_pSoundAdd", "trigger", "gaze Canvas_Head/Panel/m_pLightSub", "trigger");
         Assert.Equal(new[] { 57, 43 }, new[] { Phone.Volume, Phone.Brightness });
-        CenterCross.Instance.transform.position = head.m_pSliderPlay.transform.TransformPoint(new Vector3(25, 0, 0));
-        Click(head.m_pSliderPlay.gameObject);
-        Assert.Equal(45000, Sphere.GetSeekPosition());
+        app.Type("gaze Canvas_Head/Panel/m_pSliderPlay", "trigger");
+        Assert.InRange(Sphere.GetSeekPosition(), 30000, 30050);
 
         app.Type("Return");
         Assert.False(head.gameObject.activeInHierarchy);
@@ -126,14 +123,13 @@ public class PlayTests
         var app = Play(0);
         GameObject loading = SceneLoading.GetInstance().m_pLoadingAnimation;
         Assert.False(loading.activeSelf);
-        MediaPlayerCtrl.Buffer(2f);
+        app.Type("buffer 2");
         Assert.True(loading.activeSelf);
         app.Wait(2.5f);
         Assert.False(loading.activeSelf);
         Assert.False(Page.m_uiCanvasTip.gameObject.activeSelf);
 
-        MediaPlayerCtrl.Buffer(40f);
-        app.Wait(28f);
+        app.Type("buffer 40").Wait(28f);
         Assert.False(Page.m_uiCanvasTip.gameObject.activeSelf);
         app.Wait(2f);
         Assert.Contains("m_pTipText: 没有网络，请返回并连接网络再试。", app.Screen);
@@ -178,8 +174,7 @@ public class PlayTests
 
         Page.m_pSphere_play.SeekTo(11000);
         app.Wait(1.5f);
-        Click(GameObject.Find("1102/Image_hot"));
-        app.Wait(1f);
+        app.Type("gaze 1102/Image_hot", "trigger").Wait(1f);
         Assert.Contains("videoId=1102", App.Requests("/video/play").Last());
         Assert.Equal("playScene", app.Scene);
         Assert.Contains("playFinishReport(1001, 12)", Phone.Calls);

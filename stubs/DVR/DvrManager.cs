@@ -17,7 +17,7 @@ namespace DVR.SystemCore
         public event Action OnTouchMoveUp;
         public event Action OnTouchMoveDown;
         public event Action OnTouchMoveForward;
-        // the pair of OnTouchMoveForward, which DvrInput means to subscribe (GAPS.md)
+        // a swipe back on the touchpad, the pair of OnTouchMoveForward (DvrInput moves left on it)
         public event Action OnTouchMoveBack;
 
         /// <summary>

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         static readonly Dictionary<string, Func<object>> s_classes = new Dictionary<string, Func<object>>();
         internal object m_target;
@@ -51,8 +51,6 @@ namespace UnityEngine
             try { return m.Invoke(m_target, args); }
             catch (TargetInvocationException e) { throw e.InnerException; }
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

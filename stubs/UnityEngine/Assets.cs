@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         static readonly List<WWW> s_pending = new List<WWW>();
@@ -19,7 +19,6 @@ namespace UnityEngine
         public string error { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public Texture2D texture { get { var t = new Texture2D(2, 2) { name = url.Substring(url.LastIndexOf('/') + 1) }; t.LoadImage(bytes); return t; } }
         public AssetBundle assetBundle { get { return AssetBundle.LoadFromMemory(bytes); } }
 
@@ -63,9 +62,8 @@ namespace UnityEngine
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)
         {
             bool wav = bytes.Length >= 44 && bytes[0] == 'R' && bytes[8] == 'W';
-            return new AudioClip { m_bytes = bytes, name = url, length = wav ? BitConverter.ToInt32(bytes, 40) / (float)BitConverter.ToInt32(bytes, 28) : 0f };
+            return new AudioClip { name = url, length = wav ? BitConverter.ToInt32(bytes, 40) / (float)BitConverter.ToInt32(bytes, 28) : 0f };
         }
-        public void Dispose() { }
     }
 
     public class Texture : Object
@@ -104,11 +102,10 @@ namespace UnityEngine
         }
     }
 
-    public enum AudioType { UNKNOWN = 0, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
+    public enum AudioType { MPEG = 13, WAV = 20 }
 
     public class AudioClip : Object
     {
-        public byte[] m_bytes = new byte[0];
         public float length { get; set; }
     }
 

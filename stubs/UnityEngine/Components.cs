@@ -62,7 +62,7 @@ namespace UnityEngine
             get
             {
                 Camera[] cameras = FindObjectsOfType<Camera>();
-                return cameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? cameras.FirstOrDefault();
+                return cameras.FirstOrDefault(c => c.gameObject.CompareTag("MainCamera")) ?? cameras.FirstOrDefault();
             }
         }
     }

@@ -16,7 +16,6 @@ namespace UnityEngine
 
         static readonly List<GameObject> s_objects = new List<GameObject>();
         static readonly List<Object> s_destroyQueue = new List<Object>();
-        static readonly List<KeyValuePair<Object, float>> s_destroyLater = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
         static List<Component> s_deferred;
         static string s_pendingScene;
@@ -126,7 +125,6 @@ namespace UnityEngine
         }
 
         internal static void QueueDestroy(Object o) { if (!s_destroyQueue.Contains(o)) s_destroyQueue.Add(o); }
-        internal static void DestroyLater(Object o, float t) { s_destroyLater.Add(new KeyValuePair<Object, float>(o, Time.time + t)); }
 
         internal static void DestroyNow(Object o)
         {
@@ -159,7 +157,7 @@ namespace UnityEngine
         // ---- coroutines -----------------------------------------------------------------------
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var c = new Coroutine { m_owner = owner, m_root = routine };
+            var c = new Coroutine { m_owner = owner };
             c.m_stack.Push(routine);
             if (!owner.gameObject.activeInHierarchy)
             {
@@ -265,11 +263,6 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
-            foreach (var kv in s_destroyLater.Where(kv => Time.time >= kv.Value - 1e-4f).ToList())
-            {
-                s_destroyLater.Remove(kv);
-                QueueDestroy(kv.Key);
-            }
             while (s_destroyQueue.Count > 0)
             {
                 Object o = s_destroyQueue[0];
@@ -305,7 +298,7 @@ namespace UnityEngine
                 go.m_destroyed = true;
                 foreach (Component c in go.m_components) c.m_destroyed = true;
             }
-            s_objects.Clear(); s_destroyQueue.Clear(); s_destroyLater.Clear();
+            s_objects.Clear(); s_destroyQueue.Clear();
             s_pendingScene = null; s_deferred = null; ActiveScene = "";
             Exceptions.Clear();
             Time.Reset();
@@ -319,8 +312,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_root;
-        internal string m_methodName;
         internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_wait;
         internal float m_waitUntil;
