@@ -104,9 +104,9 @@ public static class Host
                 Engine.Frame();
                 return "";
             case "gaze":
-                GameObject gazed = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
-                if (gazed == null) return "no object " + (parts.Length > 1 ? parts[1] : "");
-                CardboardHead.Gaze(gazed, CenterCross.Instance == null ? null : CenterCross.Instance.transform);
+                GameObject gazed = GameObject.Find(parts[1]);
+                if (gazed == null) return "no object " + parts[1];
+                CardboardHead.Gaze(gazed, CenterCross.Instance.transform);
                 Engine.Frame();
                 return "";
             case "trigger": CardboardHead.Trigger(); Engine.Frame(); return "";

@@ -20,7 +20,7 @@ public class CardboardHead : MonoBehaviour
     {
         CardboardHead head = FindObjectOfType<CardboardHead>();
         if (head != null) head.transform.LookAt(target.transform.position);
-        if (reticle != null) reticle.position = target.transform.position;
+        reticle.position = target.transform.position;
         if (s_gazed == target) return;
         ExecuteEvents.Execute(s_gazed, new PointerEventData(EventSystem.current), ExecuteEvents.pointerExitHandler);
         s_gazed = target;
