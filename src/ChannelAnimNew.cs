@@ -42,6 +42,10 @@ public class ChannelAnimNew : MonoBehaviour {
         }
 
         m_CurChannelId = GlobleData.GetInstance().m_pCurChannel.id;
+        // 当前课程频道所在的课程组
+        C_ChannelCourseData pCourse = null;
+        if (GlobleData.GetInstance().GetChannelCourseDatabyId(m_CurChannelId) != null)
+            pCourse = Array.Find(GlobleData.GetInstance().m_pChannelCourseListData.data, g => g.data != null && Array.Exists(g.data, c => c.id == m_CurChannelId));
 
 		int index = 0;
         
@@ -50,16 +54,16 @@ public class ChannelAnimNew : MonoBehaviour {
             //if cross course is started, use the course detail ;
             if (GlobleData.GetInstance().m_pChannelCourseListData != null && GlobleData.GetInstance().GetChannelCourseDatabyId(m_CurChannelId)!=null)
             {
-                if (index < GlobleData.GetInstance().m_pChannelCourseListData.data[0].data.Length)
+                if (index < pCourse.data.Length)
                 {
-                    node.InitData(index + 1, GlobleData.GetInstance().m_pChannelCourseListData.data[0].data[index]);
+                    node.InitData(index + 1, pCourse.data[index]);
                     EventTriggerListener.Get(node.gameObject).onClick = ItemClick;
 
                     CrossNode cross = node.GetComponent<CrossNode>();
 
                     if( cross!=null )
                     {
-                        cross.InitData(GlobleData.GetInstance().m_pChannelCourseListData.data[0].data[index]);
+                        cross.InitData(pCourse.data[index]);
                     }
 
                 }
@@ -140,21 +144,22 @@ public class ChannelAnimNew : MonoBehaviour {
         CrossNode cross = pSender.GetComponent<CrossNode>();
 
         // Clicks are reported only for nodes flagged for reporting that also have a CrossNode with
-        // channel data; a node without CrossNode fails here.
-        if (node.m_ifreport && cross.m_channelData !=null)
+        // channel data.
+        if (node.m_ifreport && cross != null && cross.m_channelData !=null)
         {
             RunApp.UnitySendClickActionData(Convert.ToInt32(cross.m_channelData.id), 0);    
         }
 
 		GlobleData.GetInstance ().SetCurChannelData (node.Data);
 
-		// For the node with this name the "startnew" scene change is requested, and then the
-		// channel scene change below is requested as well.
+		// The node with this name is the home page ("startnew"); every other node opens its channel.
 		if (node.Data.name == "精选") {
 			SceneLoading.GetInstance().ChangeToScene ("startnew", FenmeLixVideoTransitionType.toDark);
         }
-
-		SceneLoading.GetInstance().ChangeToScene ("channelScene", FenmeLixVideoTransitionType.toDark);
+		else
+		{
+			SceneLoading.GetInstance().ChangeToScene ("channelScene", FenmeLixVideoTransitionType.toDark);
+		}
     }
 
     //--------------------add navgation info ------------------//

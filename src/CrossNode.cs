@@ -259,7 +259,10 @@ public class CrossNode : CrossNodeBase
             {
                 SceneLoading.GetInstance().ChangeToScene("startnew", FenmeLixVideoTransitionType.toDark);
             }
-            SceneLoading.GetInstance().ChangeToScene("channelScene", FenmeLixVideoTransitionType.toDark);
+            else
+            {
+                SceneLoading.GetInstance().ChangeToScene("channelScene", FenmeLixVideoTransitionType.toDark);
+            }
         }
         if (ifLocal && ifModel)
         {

@@ -108,10 +108,18 @@ public class ChannelTests
         Assert.Equal(new[] { "VR过山车", "深海潜水", "高空跳伞" }, Titles(0));
         app.Type("Escape").Wait(0.5f);
         Assert.Equal("startnew", app.Scene);
+        // 精选 is the home page
+        app.Type("DownArrow", "Return").Wait(2f).Type("JoystickButton5", "Return").Wait(0.5f);
+        Assert.Equal("startnew", app.Scene);
 
-        new App("--user", "7").Wait(1.5f).Type("DownArrow", "DownArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "Return")
+        app = new App("--user", "7").Wait(1.5f).Type("DownArrow", "DownArrow", "RightArrow", "RightArrow", "RightArrow", "RightArrow", "Return")
             .Wait(2f).Type("JoystickButton5");
         Assert.Equal(new[] { "英语课堂", "科学课堂" }, Page.m_ChannelParent.GetComponentsInChildren<ChannelNode>().Select(n => n.Data.name).ToArray());
+        // a course of the second group lists that group's courses
+        GlobleData.GetInstance().SetCurChannelDataById("202");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("channelScene");
+        app.Wait(1f).Type("JoystickButton5");
+        Assert.Equal(new[] { "直播课堂" }, Page.m_ChannelParent.GetComponentsInChildren<ChannelNode>().Select(n => n.Data.name).ToArray());
     }
 
     [Fact]
