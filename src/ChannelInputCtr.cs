@@ -11,8 +11,8 @@ using System.Collections.Generic;
 public class ChannelInputCtr : INVRInputBase
 {
     /// <summary>
-    /// The highlighted node; cleared before each move and left null when the target index matches
-    /// no node, so the key handlers that dereference it assume a successful earlier selection.
+    /// The highlighted node; it stays where it is when the target index matches no node, so the key
+    /// handlers that dereference it assume only that a first node was selected.
     /// </summary>
     private CrossNodeBase _selectedNode;
     public CrossNodeBase m_DefaultNode;
@@ -119,7 +119,7 @@ public class ChannelInputCtr : INVRInputBase
     {
         Vector2 selectIndex = m_pointVector[0];
         // All key handlers dereference _selectedNode without a null check, so a key before
-        // EnableInput or after a failed selection throws.
+        // EnableInput throws.
         if (_selectedNode.NodeType == CrossNodeType.CtrNode_Quit)
         {
             // With both arrows shown, Up from quit goes to (6,1), which GetNodeByIndex maps to
@@ -269,11 +269,11 @@ public class ChannelInputCtr : INVRInputBase
     private Vector2 GoToArrow()
     {
         // Picks the arrow that is still visible: with the left image hidden (6,1) maps to
-        // m_Right_Node, with the right hidden (6,2) maps to m_Left_Node; with both shown it
-        // returns the quit index.
-        if (!m_pImage_Left.activeInHierarchy)
+        // m_Right_Node, with the right hidden (6,2) maps to m_Left_Node; with both shown or both
+        // hidden it returns the quit index.
+        if (!m_pImage_Left.activeInHierarchy && m_pImage_Right.activeInHierarchy)
             return new Vector2(6, 1);
-        if (!m_pImage_Right.activeInHierarchy)
+        if (!m_pImage_Right.activeInHierarchy && m_pImage_Left.activeInHierarchy)
             return new Vector2(6, 2);
         return m_quitVector;
     }
@@ -403,9 +403,8 @@ public class ChannelInputCtr : INVRInputBase
     {
         CrossNodeBase _node = null;
         _node = GetNodeByIndex(Index);
-        // The old node is always unselected, even when the target is missing, which leaves nothing
-        // highlighted.
-        if (_selectedNode != null)
+        // The old node is unselected only when the target exists; otherwise the highlight stays.
+        if (_node != null && _selectedNode != null)
         {
             _selectedNode.SetSelect(false);
             _selectedNode = null;

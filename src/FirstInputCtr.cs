@@ -61,12 +61,17 @@ public class FirstInputCtr : INVRInputBase
         bool b = inputType == InputType.HeadCtrl;
         // Head control selects by gaze, so the key controller is turned off while it is active.
         this.transform.gameObject.GetComponent<FirstInputCtr>().enabled = !b;
+        // The keys start from the first tile, (1,1), when they take over with nothing highlighted.
+        if (!b && _selectedNode == null)
+            SetSelectNode(new Vector2(1, 1), "");
     }
 
     #region Keys
 
     public override void InputUp(bool input)
     {
+        if (!enabled)
+            return;
         Vector2 selectIndex = new Vector2(-1, -1);
         // Up does nothing from the channel strip or the top rows 0 and 1.
         if (_selectedNode.NodeType == CrossNodeType.ChannelNode)
@@ -96,6 +101,8 @@ public class FirstInputCtr : INVRInputBase
     /// <param name="down">If set to <c>true</c> down.</param>
     public override void InputDown(bool down)
     {
+        if (!enabled)
+            return;
         //根据X:Y=上：下==>0-1  1-1  1-2  2-1  3-1  4-1  4-2  5-0  0-5(4-1) 0-4(3-4、3-5)
         Vector2 selectIndex = new Vector2(-1, -1);
         // Row 4 is the bottom; Down there does nothing.
@@ -116,6 +123,8 @@ public class FirstInputCtr : INVRInputBase
     /// <param name="left">If set to <c>true</c> left.</param>
     public override void InputLeft(bool left)
     {
+        if (!enabled)
+            return;
         //根据X:Y==>0-1  0-2  0-3  0-4  0-5  1-1  5-1  5-2  5-3  5-4  5-5(3-5)  4-1  4-2 0-0
         Vector2 selectIndex = new Vector2(-1, -1);
         if (_selectedNode.Index.x == 5)
@@ -151,6 +160,8 @@ public class FirstInputCtr : INVRInputBase
     /// <param name="up">If set to <c>true</c> up.</param>
     public override void InputRight(bool up)
     {
+        if (!enabled)
+            return;
         //根据X:Y==>0-1  0-0  0-4  0-5  3-5  1-1  5-1  5-2  5-3  5-4  5-5(10)  4-1  4-2
         Vector2 selectIndex = new Vector2(-1, -1);
         if (_selectedNode.Index.x == 5)
@@ -178,6 +189,8 @@ public class FirstInputCtr : INVRInputBase
     }
     public override void InputA(CrossNodeType nodeType, bool bselect)
     {
+        if (!enabled)
+            return;
         if (_selectedNode != null)
         {
             // The channel-select control opens the channel picker through its own listener, not
@@ -207,6 +220,8 @@ public class FirstInputCtr : INVRInputBase
     /// </summary>
     public override void InputMenu(CrossNodeType nodeType, bool bselect)
     {
+        if (!enabled)
+            return;
         if (m_SelectChannelListener)
         {
             // Menu highlights (4,2) and then opens the channel picker, so focus is on that button
@@ -246,7 +261,8 @@ public class FirstInputCtr : INVRInputBase
                 _node = node;
             }
         }
-        if (_selectedNode != null)
+        // The old node is unselected only when the target exists; otherwise the highlight stays.
+        if (_node != null && _selectedNode != null)
         {
             _selectedNode.SetSelect(false);
             _selectedNode = null;

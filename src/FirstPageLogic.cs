@@ -327,6 +327,10 @@ public class FirstPageLogic : MonoBehaviour {
 
         pImageUnLock.gameObject.SetActive(false);
         pImageLock.gameObject.SetActive(true);
+
+        // Unlocked, the gaze cross and its parent show again and its script runs.
+        CenterCross.Instance.gameObject.transform.parent.gameObject.SetActive(true);
+        CenterCross.Instance.enabled = true;
     }
 
 

@@ -55,9 +55,9 @@ public class LeVRUIHorizontalMovement : MonoBehaviour
         {
             // Copy camera's panning direction
             Vector3 dir = Vector3.ProjectOnPlane(m_Camera.forward, Vector3.up).normalized;
-            // The element is placed along the full camera forward vector and lowered by m_OffsetX
-            // along camera up.
-            Vector3 finalPosition = m_Camera.position + m_Camera.forward * m_DistanceFromCamera - m_Camera.up * (m_OffsetX);
+            // The element is placed along that horizontal direction and lowered by m_OffsetX along
+            // camera up.
+            Vector3 finalPosition = m_Camera.position + dir * m_DistanceFromCamera - m_Camera.up * (m_OffsetX);
 
             // This moves a fraction of the way each frame; at speed 10 and 60 fps that is about a
             // sixth of the remaining distance.
