@@ -37,8 +37,9 @@ public class FirstPageUI : MonoBehaviour
     void ShowTip(string str)
     {
         // These paths must match the scene hierarchy exactly, because GameObject.Find searches by
-        // full path.
-        Image pTipBg = GameObject.Find("CardboardMain/Head/Canvas_Loading/Image_Tip").GetComponent<Image>();
+        // full path. The background may be hidden, so it is found under its canvas, which
+        // GameObject.Find would not do for an inactive object.
+        Image pTipBg = GameObject.Find("CardboardMain/Head/Canvas_Loading").transform.Find("Image_Tip").GetComponent<Image>();
         if (pTipBg)
         {
             pTipBg.gameObject.SetActive(true);

@@ -282,7 +282,8 @@ public class LocalPlayPage : MonoBehaviour
     void ShowTip()
     {
         Debug.Log("PlayEndPlayEndPlayEndPlayEndPlayEnd");
-        Image setIcon = GameObject.Find("CardboardMain/Head/Canvas_Loading/Image_Tip").GetComponent<Image>();
+        // Reset hides the icon, so it is found under its canvas: GameObject.Find skips inactive objects.
+        Image setIcon = GameObject.Find("CardboardMain/Head/Canvas_Loading").transform.Find("Image_Tip").GetComponent<Image>();
         if (setIcon)
         {
             Debug.Log("Image_tipImage_tip");

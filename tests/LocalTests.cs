@@ -39,6 +39,11 @@ public class LocalTests
         Assert.Equal("channelScene", app.Scene);
         Assert.Contains("Item(Clone)/Text: b", app.Screen);
         Assert.Null(GameObject.Find("CardboardMain/Head/Canvas_Loading/Image_Tip"));
+        // the next file's end shows the hidden tip again and returns to the list
+        app.Type("Return", "Return", "RightArrow", "Return").Wait(5f);
+        Assert.NotNull(GameObject.Find("CardboardMain/Head/Canvas_Loading/Image_Tip"));
+        app.Wait(4f);
+        Assert.Equal("channelScene", app.Scene);
 
         app = Local("4");
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Page.m_pSphere_play_left.GetCurrentState());
