@@ -330,12 +330,12 @@ public class JsonDataManager : MonoBehaviour
 						((C_List_QueryData)pQueryList[i]).m_dataPageInfo = JsonConvert.DeserializeObject<C_ChannelDataInfo>(www.text);
 						((C_List_QueryData)pQueryList[i]).over_CallBack(((C_List_QueryData)pQueryList[i]).m_dataPageInfo);
 						pQueryList.Remove(pQueryList[i]);
-						break;
+						return;
                     case JsonDataType.ChannelCourseData:
                         ((C_ListCourse_QueryData)pQueryList[i]).m_dataPageInfo = JsonConvert.DeserializeObject<C_ChannelCourseDataInfo>(www.text);
                         ((C_ListCourse_QueryData)pQueryList[i]).over_CallBack(((C_ListCourse_QueryData)pQueryList[i]).m_dataPageInfo);
                         pQueryList.Remove(pQueryList[i]);
-                        break;
+                        return;
                     case JsonDataType.ChannelPage:
                         // A body containing "data":false means the channel has no content. The
                         // callback then gets null and the body is not deserialized.
@@ -348,7 +348,7 @@ public class JsonDataManager : MonoBehaviour
                         C_ChannelPageInfo channelObj = JsonConvert.DeserializeObject<C_ChannelPageInfo>(www.text);
                         ((C_ChannelPageInfo)pQueryList[i]).over_CallBack(channelObj);
                         pQueryList.Remove(pQueryList[i]);
-                        break;
+                        return;
                     case JsonDataType.DetailPage:
 						((D_QueryData)pQueryList[i]).m_dataPageInfo = JsonConvert.DeserializeObject<Q_DetailPageInfo>(www.text);
 						((D_QueryData)pQueryList[i]).over_CallBack(((D_QueryData)pQueryList[i]).m_dataPageInfo);
@@ -368,15 +368,15 @@ public class JsonDataManager : MonoBehaviour
                         FenmeLixUtility.LogInfomation("pageInfo.type====================================="+recommendObj.m_nType);
                         ((Recommend_PageData)pQueryList[i]).over_CallBack(recommendObj);
                         pQueryList.Remove(pQueryList[i]);
-                        break;
+                        return;
                 }
              }
         }
     }
 
     /// <summary>
-    /// Calls the error callback of a queued request of this type, then removes that entry whatever
-    /// the type.
+    /// Calls the error callback of the first queued request of this type, then removes that entry
+    /// whatever the type.
     /// </summary>
     void JsonDownCallBackError(JsonDataType nType, WWW www)
     {
@@ -412,6 +412,7 @@ public class JsonDataManager : MonoBehaviour
                     break;
                 }
                 pQueryList.Remove(pQueryList[i]);
+                return;
             }
         }
     }

@@ -83,6 +83,13 @@ public class StartTests
         Host.Wait(0.2f);
         Assert.True(error);
         Assert.False(ok);
+
+        // pending requests of one type get their replies in order, a failed one (10004) only its error
+        var pages = new List<string>();
+        foreach (string id in new[] { "100", "10004", "19", "200" })
+            JsonDataManager.GetInstance().GetChannelPageData(id, JsonDataType.ChannelPage, d => pages.Add(id + " " + d.data.data[0].title), () => pages.Add(id + " error"));
+        Host.Wait(0.2f);
+        Assert.Equal(new[] { "100 雪山全景", "10004 error", "19 VR过山车", "200 英语第一课" }, pages);
     }
 
     [Fact]
