@@ -24,9 +24,10 @@ public class MainPageLogic : MonoBehaviour
     {
         EventTriggerListener.Get(btn_Quit.gameObject).onClick = QuitCallBackGaze;
         Client.Instance.EscEvent += QuitCallBack;
-        // With no course data, or an empty first course list, the course tile is hidden and the
-        // quit button's navigation is rebuilt so it no longer points at the hidden tile.
+        // With no course data, no course list or an empty first course list, the course tile is
+        // hidden and the quit button's navigation is rebuilt so it no longer points at the hidden tile.
         if (GlobleData.GetInstance().m_pChannelCourseListData == null
+            || GlobleData.GetInstance().m_pChannelCourseListData.data.Length == 0
             || GlobleData.GetInstance().m_pChannelCourseListData.data[0].data.Length == 0)
         {
             model_FENLETEC.SetActive(false);

@@ -170,6 +170,7 @@ public class RunApp : MonoBehaviour
 			if (AndroidActivity.Current() == null)
 			{
 				Debug.Log("AndroidActivity.Current() = null");
+				return string.Empty;
 			}
 			string str = AndroidActivity.Current().Call<string>("getStringExtra", key);
 			return str;
@@ -347,9 +348,19 @@ public class RunApp : MonoBehaviour
 	/// <returns></returns>
 	public static string UnityGetLocalVideoList()
 	{
+		//调用iOS 传递参数
+		if (UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			return GetLocalVideoList();
+		}
 		//调用安卓传递方法
-		string str = AndroidActivity.Current().Call<string>("getLocalVideoList");
-		return str;
+		if (UnityEngine.Application.platform == RuntimePlatform.Android)
+		{
+			string str = AndroidActivity.Current().Call<string>("getLocalVideoList");
+			return str;
+		}
+		// Off device there is no list; the caller takes an empty one as its error.
+		return null;
 	}
 
 	/// <summary>

@@ -22,6 +22,12 @@ public class HomeTests
         new App("--user", "7").Wait(1.5f);
         Assert.True(Page.model_FENLETEC.activeSelf);
         Assert.Equal("英语课堂", Page.model_FENLETEC.GetComponent<CrossNode>().m_channelData.name);
+        // a course list with no groups hides the model too
+        GlobleData.GetInstance().m_pChannelCourseListData = new C_ChannelCourseDataInfo { data = new C_ChannelCourseData[0] };
+        UnityEngine.SceneManagement.SceneManager.LoadScene("startnew");
+        Host.Wait(1f);
+        Assert.False(Page.model_FENLETEC.activeSelf);
+        Assert.Equal("雪山全景", Page.m_crossNodeList[0].m_itemText.text);
     }
 
     [Fact]
