@@ -873,7 +873,7 @@ public class FenmeLixHotSpotManager : MonoBehaviour
         rectTransform.localScale = Vector3.one;
         rectTransform.localRotation = Quaternion.identity;
 
-        transform.SetAsLastSibling();
+        rectTransform.SetAsLastSibling();
     }
 
     /// <summary>
@@ -916,8 +916,8 @@ public class FenmeLixHotSpotManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The stereo form of ShowOrHideHotSpot. Each hotspot has a left object, a right-eye object and
-    /// a radar, and all three are shown, counted down and despawned together.
+    /// The stereo form of ShowOrHideHotSpot. Each hotspot has a left object, a right-eye object
+    /// (but a button) and a radar, and all are shown, counted down and despawned together.
     /// </summary>
     private void ShowOrHide3DHotSpot(int nSecond, FenmeLixVideoActionData actionInfo)
     {
@@ -927,9 +927,9 @@ public class FenmeLixHotSpotManager : MonoBehaviour
         {
             if (hotSpotList[i].m_IsShowInScene)
             {
-                // All three objects must exist. As in the mono routine, a missing one skips this
-                // hotspot.
-                if (hotSpotList[i].m_Object == null || hotSpotList[i].m_LayerRightObject == null || hotSpotList[i].m_RadarObject == null)
+                // The left object and the radar must exist (a button has no right-eye object). As
+                // in the mono routine, a missing one skips this hotspot.
+                if (hotSpotList[i].m_Object == null || hotSpotList[i].m_RadarObject == null)
                 {
                     if (isShowDebug)
                     {
@@ -940,7 +940,7 @@ public class FenmeLixHotSpotManager : MonoBehaviour
 
                 float countDown = actionInfo.m_ActionTime + hotSpotList[i].m_DurationTime - nSecond;
                 FenmeLixHotSpotItemBase item = hotSpotList[i].m_Object.GetComponentInChildren<FenmeLixHotSpotItemBase>();
-                FenmeLixHotSpotItemBase right3DItem = hotSpotList[i].m_LayerRightObject.GetComponentInChildren<FenmeLixHotSpotItemBase>();
+                FenmeLixHotSpotItemBase right3DItem = hotSpotList[i].m_LayerRightObject == null ? null : hotSpotList[i].m_LayerRightObject.GetComponentInChildren<FenmeLixHotSpotItemBase>();
                 FenmeLixHotSpotRadar radar = hotSpotList[i].m_RadarObject.GetComponent<FenmeLixHotSpotRadar>();
                 if (item != null && radar != null)
                 {
