@@ -256,9 +256,8 @@ public class FenmeLixHotSpotAudioItem : FenmeLixHotSpotItemBase, ISelectHandler,
             m_SliderAudioProgress.value = 0;
         }
 
-        if (m_TextAudioLength != null && m_AudioSource != null)
+        if (m_TextAudioLength != null && m_AudioSource != null && m_AudioSource.clip != null)
         {
-            // Assumes a clip is loaded; after ResetData clears it this line would throw.
             m_TextAudioLength.text = FenmeLixUtility.FormatFromMinutes(m_AudioSource.clip.length);
         }
         FenmeLixUtility.SetButtonInteractable(gameObject, true);
@@ -419,7 +418,7 @@ public class FenmeLixHotSpotAudioItem : FenmeLixHotSpotItemBase, ISelectHandler,
             m_SliderAudioProgress.value = 0;
         }
 
-        if (m_TextAudioLength != null && m_AudioSource != null)
+        if (m_TextAudioLength != null && m_AudioSource != null && m_AudioSource.clip != null)
         {
             m_TextAudioLength.text = FenmeLixUtility.FormatFromMinutes(m_AudioSource.clip.length);
         }

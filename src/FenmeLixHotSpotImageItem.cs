@@ -88,6 +88,8 @@ public class FenmeLixHotSpotImageItem : FenmeLixHotSpotItemBase, ISelectHandler,
         {
             DestroyImmediate(m_CacheTex);
             m_CacheTex = null;
+            // the sprite made from it in OnTextureLoaded
+            DestroyImmediate(m_Image.sprite);
         }
     }
 

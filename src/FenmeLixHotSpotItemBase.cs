@@ -334,10 +334,10 @@ public abstract class FenmeLixHotSpotItemBase :MonoBehaviour
             yield break;
         }
         m_TimerImage.fillAmount = 0;
-        while (m_fHideTimer < skipTime)
+        while (m_fSkipTimer < skipTime)
         {
-            m_TimerImage.fillAmount = m_fHideTimer / skipTime;
-            m_fHideTimer += Time.deltaTime;
+            m_TimerImage.fillAmount = m_fSkipTimer / skipTime;
+            m_fSkipTimer += Time.deltaTime;
             yield return null;
         }
     }

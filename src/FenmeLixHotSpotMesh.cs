@@ -101,7 +101,7 @@ public class FenmeLixHotSpotMesh : MonoBehaviour
         render.material = (Material)Resources.Load("SimpleAlpha");
 
         // Six faces of two triangles with unshared corners: 36 vertices, and each index points to
-        // itself.
+        // itself. Each face is wound clockwise as seen from outside, so it faces outward.
         Vector3[] vertives = new Vector3[36];
         int[] triangles = new int[vertives.Length];
 
@@ -113,11 +113,11 @@ public class FenmeLixHotSpotMesh : MonoBehaviour
         vertives[5] = new Vector3(1f, 1f, 0f);
 
         vertives[6] = new Vector3(0f, 0f, 1f);
-        vertives[7] = new Vector3(0f, 1f, 1f);
-        vertives[8] = new Vector3(1f, 0f, 1f);
+        vertives[7] = new Vector3(1f, 0f, 1f);
+        vertives[8] = new Vector3(0f, 1f, 1f);
         vertives[9] = new Vector3(1f, 0f, 1f);
-        vertives[10] = new Vector3(0f, 1f, 1f);
-        vertives[11] = new Vector3(1f, 1f, 1f);
+        vertives[10] = new Vector3(1f, 1f, 1f);
+        vertives[11] = new Vector3(0f, 1f, 1f);
 
         vertives[12] = new Vector3(0f, 0f, 0f);
         vertives[13] = new Vector3(0f, 0f, 1f);
@@ -127,11 +127,11 @@ public class FenmeLixHotSpotMesh : MonoBehaviour
         vertives[17] = new Vector3(0f, 0f, 0f);
 
         vertives[18] = new Vector3(1f, 0f, 0f);
-        vertives[19] = new Vector3(1f, 0f, 1f);
-        vertives[20] = new Vector3(1f, 1f, 0f);
+        vertives[19] = new Vector3(1f, 1f, 0f);
+        vertives[20] = new Vector3(1f, 0f, 1f);
         vertives[21] = new Vector3(1f, 1f, 0f);
-        vertives[22] = new Vector3(1f, 0f, 1f);
-        vertives[23] = new Vector3(1f, 1f, 1f);
+        vertives[22] = new Vector3(1f, 1f, 1f);
+        vertives[23] = new Vector3(1f, 0f, 1f);
 
         vertives[24] = new Vector3(0f, 1f, 0f);
         vertives[25] = new Vector3(0f, 1f, 1f);
@@ -141,11 +141,11 @@ public class FenmeLixHotSpotMesh : MonoBehaviour
         vertives[29] = new Vector3(1f, 1f, 1f);
 
         vertives[30] = new Vector3(0f, 0f, 0f);
-        vertives[31] = new Vector3(0f, 0f, 1f);
-        vertives[32] = new Vector3(1f, 0f, 0f);
+        vertives[31] = new Vector3(1f, 0f, 0f);
+        vertives[32] = new Vector3(0f, 0f, 1f);
         vertives[33] = new Vector3(1f, 0f, 0f);
-        vertives[34] = new Vector3(0f, 0f, 1f);
-        vertives[35] = new Vector3(1f, 0f, 1f);
+        vertives[34] = new Vector3(1f, 0f, 1f);
+        vertives[35] = new Vector3(0f, 0f, 1f);
 
         for (int i = 0; i < triangles.Length; i++)
         {
@@ -189,6 +189,7 @@ public class FenmeLixHotSpotMesh : MonoBehaviour
         var triangles = new int[] { 0, 1, 2, 2, 1, 3 };
         mesh.Clear();
         mesh.vertices = vertexs;
+        mesh.uv = uv;
         mesh.triangles = triangles;
         mesh.RecalculateBounds();
     }

@@ -48,7 +48,8 @@ public class FenmeLixHotSpotVoiceItem : FenmeLixHotSpotItemBase
 
     public override void OnDisable()
     {
-
+        // OnEnable starts the pulse again.
+        m_MyTween.Kill();
     }
 
     public override void JudgeAutoShow()

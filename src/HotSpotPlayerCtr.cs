@@ -569,7 +569,7 @@ public class HotSpotPlayerCtr : PlayerCtr, IUpdateSelectedHandler
         // LookAt points the canvas forward axis at the world origin. The extra 180° of yaw turns
         // the visible face toward the viewer.
         m_uiCanvas.transform.LookAt(Vector3.zero);
-        m_uiCanvas.transform.localRotation = Quaternion.Euler(m_uiCanvas.transform.localRotation.eulerAngles.x, m_uiCanvas.transform.localRotation.eulerAngles.y + 180, m_uiCanvas.transform.localRotation.z);
+        m_uiCanvas.transform.localRotation = Quaternion.Euler(m_uiCanvas.transform.localRotation.eulerAngles.x, m_uiCanvas.transform.localRotation.eulerAngles.y + 180, m_uiCanvas.transform.localRotation.eulerAngles.z);
         m_Timer = 0;
     }
 

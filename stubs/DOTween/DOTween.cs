@@ -56,6 +56,7 @@ namespace DG.Tweening
         public Tweener SetLoops(int loops, LoopType loopType) { m_loops = loops; m_yoyo = loopType == LoopType.Yoyo; return this; }
         public Tweener Pause() { m_paused = true; return this; }
         public Tweener Play() { m_paused = false; return this; }
+        public void Kill() { m_killed = true; }
         /// <summary>Back to the start value of the first loop, and paused; a killed tween stays dead.</summary>
         public void Rewind(bool includeDelay)
         {
