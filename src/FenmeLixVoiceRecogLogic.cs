@@ -89,6 +89,7 @@ public class FenmeLixVoiceRecogLogic : MonoBehaviour {
 				
         // Video is paused only if it was playing. The flag records this so a failed recognition
         // can resume it.
+        this.m_VideoPlaying = false;
         if(FenmeLixHotSpotManager.Instance.m_pSphere_play.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING)
         {
             this.m_VideoPlaying = true;
@@ -135,7 +136,7 @@ public class FenmeLixVoiceRecogLogic : MonoBehaviour {
                                             this.m_TipText.color.g,
                                             this.m_TipText.color.b,
                                             1);
-            DOTween.ToAlpha(() => m_TipText.color, x => m_TipText.color = x, 1f, 0.5f).OnComplete(this.HideSelf);
+            DOTween.ToAlpha(() => m_TipText.color, x => m_TipText.color = x, 1f, 0.5f);
             this.Invoke("HideTip", 3.0f);
             
             if(this.m_VideoPlaying)
@@ -167,7 +168,7 @@ public class FenmeLixVoiceRecogLogic : MonoBehaviour {
     }
     
     /// <summary>
-    /// This fades the tip's alpha to zero over half a second and leaves its text as is.
+    /// This fades the tip's alpha to zero over half a second, then clears its text.
     /// </summary>
     private void HideTip()
     {
@@ -175,10 +176,7 @@ public class FenmeLixVoiceRecogLogic : MonoBehaviour {
                                         this.m_TipText.color.g,
                                         this.m_TipText.color.b,
                                         this.m_TipText.color.a);
-        DOTween.ToAlpha(() => m_TipText.color, x => m_TipText.color = x, 0f, 0.5f).OnComplete(delegate ()
-        {
-            return;
-        });
+        DOTween.ToAlpha(() => m_TipText.color, x => m_TipText.color = x, 0f, 0.5f).OnComplete(this.HideSelf);
     }
     
 

@@ -92,7 +92,9 @@ public class VoiceChoiceResult : MonoBehaviour
         }
 
         // The result is a 1-based choice number, possibly with a decimal, e.g. "2.0" becomes index
-        // 1; parsing fails on text that is not a number.
+        // 1; parsing fails on text that is not a number. The chosen item plays on, so the pause is
+        // used up.
+        m_VideoPlaying = false;
         FenmeLixHotSpotItemBase obj = FenmeLixVoiceDataManager.GetVoiceRecogItem(Convert.ToInt32(float.Parse(result)) - 1);
         if (obj != null)
         {
@@ -116,11 +118,13 @@ public class VoiceChoiceResult : MonoBehaviour
             m_TipText.gameObject.SetActive(false);
         }
 
-        // The video resumes only if it was playing when recording began.
+        // The video resumes only if it was playing when recording began; the next recording
+        // records its own state.
         if (m_VideoPlaying)
         {
             FenmeLixHotSpotManager.Instance.UnPausedVideo();
         }
+        m_VideoPlaying = false;
 
         // The record state goes back to Ready only after the tip has faded out, so a new recording
         // cannot start during the tip.

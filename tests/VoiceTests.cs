@@ -59,6 +59,13 @@ public class VoiceTests
         Assert.DoesNotContain("ChoiceTip", app.Screen);
         Assert.False(HotSpotTests.Paused);
         Assert.Equal(3101, FenmeLixVideoManager.Instance.CurrentPlayVideo.m_videoId);
+
+        // paused by the user before the recording, the video stays paused after its failure
+        EventTriggerListener.Get(Object.FindObjectOfType<PlayPageLogic>().m_headControl.m_pPlay.gameObject).OnPointerClick(null);
+        Assert.True(HotSpotTests.Paused);
+        app.Type(DoubleClick, DoubleClick, Result + "SendVoiceChoice -1").Wait(3.6f);
+        Assert.DoesNotContain("ChoiceTip", app.Screen);
+        Assert.True(HotSpotTests.Paused);
         Assert.Empty(Engine.Exceptions);
     }
 
