@@ -39,6 +39,12 @@ public class AndroidCallback : MonoBehaviour
         Singleton<Client>.Instance.DoEarphoneStartRecord();
     }
 
+    //网络状态变化："1" 有网络，"0" 无网络
+    public void NetStateCallback(string strValue)
+    {
+        Singleton<Client>.Instance.DonetStateEvent(strValue == "1");
+    }
+
     //耳机按键单击：回放录音
     public void EarphoneClickCallback(string strValue)
     {

@@ -189,7 +189,8 @@ public class PlayPageLogic : MonoBehaviour
     }
 
     /// <summary>
-    /// When the network comes back this only hides the tip. Playback is not reloaded here.
+    /// When the network comes back this hides the tip as Continue does; a screen that opened without
+    /// network, whose players Start left unloaded, then plays as Continue does.
     /// </summary>
     void RefreshNet(bool netstate)
     {
@@ -200,7 +201,11 @@ public class PlayPageLogic : MonoBehaviour
         }
         else
         {
+            if (!m_pSphere_play.gameObject.activeSelf && !m_pSphere_play_left.gameObject.activeSelf)
+                ContinueBtn(null);
             m_uiCanvasTip.gameObject.SetActive(false);
+            m_invrPanel.SetActive(true);
+            Singleton<Client>.Instance.DonetTipsShowEvent(false);
         }
     }
 
@@ -553,10 +558,10 @@ public class PlayPageLogic : MonoBehaviour
                 }
                 return m_pSphere_play;
             }
-            //训练课程
+            //训练课程: chosen as for VOD_DD, by the clip that LoadResult loaded
             case "VOD_COURSE_DD":
             {
-                return m_pSphere_play;
+                goto case "VOD_DD";
             }
             //杜比
             case "VOD_DOLBY":
@@ -580,10 +585,11 @@ public class PlayPageLogic : MonoBehaviour
         if (nType == 0)
         {
             // With no network, only the return button is offered, and it is shifted 13 units along
-            // x.
+            // x, once: while the continue button still shows beside it.
+            if (m_pContinueBtn.gameObject.activeSelf)
+                m_pReturnBtn.transform.position = new Vector3(m_pReturnBtn.transform.position.x + 13,
+                    m_pReturnBtn.transform.position.y, m_pReturnBtn.transform.position.z);
             m_pContinueBtn.gameObject.SetActive(false);
-            m_pReturnBtn.transform.position = new Vector3(m_pReturnBtn.transform.position.x + 13,
-                m_pReturnBtn.transform.position.y, m_pReturnBtn.transform.position.z);
             Debug.Log("8888888888" + m_pReturnBtn.transform.position);
         }
 
@@ -691,7 +697,7 @@ public class PlayPageLogic : MonoBehaviour
 
             // While buffering under a joystick, the control canvas for the current type is hidden.
             // It is shown again when buffering ends.
-            if (PlayerData.CurInputType == InputType.Joystick && m_INVRCanvas.gameObject.activeInHierarchy)
+            if (PlayerData.CurInputType == InputType.Joystick && (m_INVRCanvas.gameObject.activeInHierarchy || m_HotSpotInvrCanvas.gameObject.activeInHierarchy))
             {
                 if (m_pInfo.data.type == "VOD_DD" || m_pInfo.data.type == "VOD_COURSE_DD")
                 {

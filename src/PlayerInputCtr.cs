@@ -129,11 +129,14 @@ public class PlayerInputCtr : INVRInputBase {
 			SetNode(m_tipsReturnBtn);
 		}
 		else {
-			// Hiding the dialog leaves no node selected; the next menu open selects one again.
+			// Hiding the dialog leaves no node selected; the next menu open selects one again, and a
+			// menu still open gets its volume node back, as on opening.
 			if(_selectedNode != null){
 				_selectedNode.SetSelect(false);
 				_selectedNode = null;
 			}
+			if (m_curActionState == PlayerInvrActionState.MENUE)
+				SetSelectNode(m_volVector, "netTipsShow menu select m_volVector");
 		}
 	}
 

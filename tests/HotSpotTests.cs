@@ -71,8 +71,11 @@ public class HotSpotTests
         Assert.Equal(0f, timer.fillAmount);
         Assert.Empty(Engine.Exceptions);
 
-        // a button of a 3D segment has no right-eye copy and still goes after its seconds
-        app = At(new App("--platform", "Android", "--intent", "play_type=2", "--intent", "play_id=2002", "--intent", "play_type_item=VOD_DD").Wait(1f), 3f);
+        // a course whose clip is 3D: the panels control the left player; a button of the 3D
+        // segment has no right-eye copy and still goes after its seconds
+        app = At(new App("--platform", "Android", "--intent", "play_type=2", "--intent", "play_id=2002", "--intent", "play_type_item=VOD_COURSE_DD").Wait(1f), 3f);
+        PlayPageLogic page = UnityEngine.Object.FindObjectOfType<PlayPageLogic>();
+        Assert.Same(page.m_pSphere_play_left, page.m_headControl.m_pSpherePlayerCtrl_left);
         Assert.Contains("Canvas_HotSpots_left/Button(Clone)/Item: [image Button]", app.Screen);
         At(app, 6.5f);
         Assert.DoesNotContain("Button(Clone)", app.Screen);

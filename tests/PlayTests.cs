@@ -115,6 +115,15 @@ public class PlayTests
         app.Type("RightArrow", "Return").Wait(0.5f);
         Assert.False(Page.m_uiCanvasTip.gameObject.activeSelf);
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Sphere.GetCurrentState());
+
+        // the network back on a screen that opened without it: the video plays
+        app = Play(0, "--net", "0").Type("send FenmeLixInputManager NetStateCallback 1").Wait(0.5f);
+        Assert.False(Page.m_uiCanvasTip.gameObject.activeSelf);
+        Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING, Sphere.GetCurrentState());
+        // lost and back while the menu is open: Return is on the menu's volume again
+        app.Type("JoystickButton5", "send FenmeLixInputManager NetStateCallback 0", "send FenmeLixInputManager NetStateCallback 1", "Return", "RightArrow");
+        Assert.Contains("Text_sound: 57", app.Screen);
+        Assert.Equal("playScene", app.Scene);
     }
 
     [Fact]
