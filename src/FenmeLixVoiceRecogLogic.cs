@@ -148,7 +148,7 @@ public class FenmeLixVoiceRecogLogic : MonoBehaviour {
         {
             // Choices are numbered from 1 and items from 0, so "2" selects item 1. Parsing as a
             // float first also accepts "2.0". If there is no matching item, nothing is triggered.
-            FenmeLixHotSpotItemBase item = FenmeLixVoiceDataManager.GetVoiceRecogItem(System.Convert.ToInt32(float.Parse(result)) - 1);
+            FenmeLixHotSpotItemBase item = FenmeLixVoiceDataManager.GetVoiceRecogItem(System.Convert.ToInt32(float.Parse(result, System.Globalization.CultureInfo.InvariantCulture)) - 1);
             if (item != null)
             {
                 item.OnPointerDown(item.gameObject);

@@ -454,6 +454,8 @@ public class INVRPlayerCtr : PlayerCtr
                 // stays visible, and HideControl also refuses to hide it.
                 if (m_pSpherePlayerCtrl_left.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.PLAYING)
                 {
+                    // counted from the last seek
+                    CancelInvoke("HideControl");
                     Invoke("HideControl", 3);
                 } 
             }

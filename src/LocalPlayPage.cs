@@ -195,9 +195,8 @@ public class LocalPlayPage : MonoBehaviour
                 return m_pSphere_play;
         }
 
-        // Unlike Start's default branch, an unknown file type gets null here, not m_pPlane. Both
-        // controls then receive null, while SetPlayer still uses m_pPlane for type 1.
-        return null;
+        // An unknown file type plays on m_pPlane, as in Start's default branch.
+        return m_pPlane;
     }
 
     void SetPlayer()

@@ -504,7 +504,7 @@ public class PlayControlLogic : PlayerCtr
                 // After LookAt the canvas forward points at the origin, and the 180 degree turn on
                 // y shows its front side to the viewer.
                 m_uiCanvas.transform.LookAt(Vector3.zero);
-                m_uiCanvas.transform.localRotation = Quaternion.Euler(m_uiCanvas.transform.localRotation.eulerAngles.x, m_uiCanvas.transform.localRotation.eulerAngles.y + 180, m_uiCanvas.transform.localRotation.z);
+                m_uiCanvas.transform.localRotation = Quaternion.Euler(m_uiCanvas.transform.localRotation.eulerAngles.x, m_uiCanvas.transform.localRotation.eulerAngles.y + 180, m_uiCanvas.transform.localRotation.eulerAngles.z);
             }
             m_Timer = 0;
         }
@@ -530,7 +530,7 @@ public class PlayControlLogic : PlayerCtr
       var newpos = m_pPlayerHead.transform.position + dir * m_DistanceFromCamera;
       m_uiCanvas.transform.position = new Vector3(newpos.x, 0f, newpos.z);
       m_uiCanvas.transform.LookAt(Vector3.zero);
-      m_uiCanvas.transform.localRotation = Quaternion.Euler(m_uiCanvas.transform.localRotation.eulerAngles.x, m_uiCanvas.transform.localRotation.eulerAngles.y + 180, m_uiCanvas.transform.localRotation.z);
+      m_uiCanvas.transform.localRotation = Quaternion.Euler(m_uiCanvas.transform.localRotation.eulerAngles.x, m_uiCanvas.transform.localRotation.eulerAngles.y + 180, m_uiCanvas.transform.localRotation.eulerAngles.z);
     }
     m_Timer = 0;
   }

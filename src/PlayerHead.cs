@@ -47,7 +47,9 @@ public class PlayerHead : MonoBehaviour
         // A change of more than 5 in the Euler angles since the last recorded pose counts as head
         // movement. For example, (0,0,0) to (3,4,0) is exactly 5 and does not count. Movement
         // shows the canvas, records the new pose and restarts the idle timer.
-        if (Mathf.Abs(Vector3.Distance(m_PreAngle, HeadObj.transform.localEulerAngles)) > 5f)
+        // Each angle is compared the short way round, so 359 to 1 is a change of 2.
+        Vector3 angle = HeadObj.transform.localEulerAngles;
+        if (new Vector3(Mathf.DeltaAngle(m_PreAngle.x, angle.x), Mathf.DeltaAngle(m_PreAngle.y, angle.y), Mathf.DeltaAngle(m_PreAngle.z, angle.z)).magnitude > 5f)
         {
             CanvasHeadObj.SetActive(true);
             if (GazeMoveEvent != null)

@@ -95,7 +95,7 @@ public class VoiceChoiceResult : MonoBehaviour
         // 1; parsing fails on text that is not a number. The chosen item plays on, so the pause is
         // used up.
         m_VideoPlaying = false;
-        FenmeLixHotSpotItemBase obj = FenmeLixVoiceDataManager.GetVoiceRecogItem(Convert.ToInt32(float.Parse(result)) - 1);
+        FenmeLixHotSpotItemBase obj = FenmeLixVoiceDataManager.GetVoiceRecogItem(Convert.ToInt32(float.Parse(result, System.Globalization.CultureInfo.InvariantCulture)) - 1);
         if (obj != null)
         {
             obj.OnPointerDown(obj.gameObject);
