@@ -52,7 +52,7 @@ public class ChannelAnimNew : MonoBehaviour {
 		foreach(ChannelNode node in m_ChannelNodeList)
 		{
             //if cross course is started, use the course detail ;
-            if (GlobleData.GetInstance().m_pChannelCourseListData != null && GlobleData.GetInstance().GetChannelCourseDatabyId(m_CurChannelId)!=null)
+            if (pCourse != null)
             {
                 if (index < pCourse.data.Length)
                 {

@@ -203,9 +203,12 @@ public class PlayPageLogic : MonoBehaviour
         {
             if (!m_pSphere_play.gameObject.activeSelf && !m_pSphere_play_left.gameObject.activeSelf)
                 ContinueBtn(null);
-            m_uiCanvasTip.gameObject.SetActive(false);
-            m_invrPanel.SetActive(true);
-            Singleton<Client>.Instance.DonetTipsShowEvent(false);
+            else
+            {
+                m_uiCanvasTip.gameObject.SetActive(false);
+                m_invrPanel.SetActive(true);
+                Singleton<Client>.Instance.DonetTipsShowEvent(false);
+            }
         }
     }
 
